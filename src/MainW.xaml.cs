@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using SPA;
-using SPA.XMLFiles;
 using Microsoft.Win32;
 
 

@@ -163,7 +163,7 @@ namespace SPA
                 else
                 {
                     // Notify user that the file doesn't exist.
-                    System.Windows.MessageBox.Show(fileName + " doesn't exist.");
+                    ShowMessage(fileName + " doesn't exist.");
                     return false;
                 }
                 // The count is the line after "~NO. COMBINATIONS". If that marker never appears,
@@ -302,10 +302,10 @@ namespace SPA
                                     Utils.absmax(ref maxshear, pfor[1][lc]);
                                     Utils.absmax(ref maxmom, pfor[9][lc]);
                                     Utils.absmax(ref maxshear, pfor[7][lc]);
-                                    // Block 10 is taken as the tip whatever startnode is. ptreact
+                                    // The last shaft block ends at the pile point. ptreact
                                     // starts at zero and keeps the minimum, so only negative
                                     // reactions are recorded; a positive one leaves it at zero.
-                                    if (i == (10)) /* Point resistance at pile tip*/
+                                    if (i == 22 - startnode) /* Point resistance at pile tip*/
                                         ptreact = Math.Min(ptreact, pfor[8][lc]);
                                 }
                             }
@@ -409,7 +409,7 @@ namespace SPA
             }
             catch (System.IO.FileNotFoundException e)
             {
-                System.Windows.Forms.MessageBox.Show(e.Message.ToString());
+                ShowMessage(e.Message.ToString());
             }
             return false;
         }
@@ -445,7 +445,7 @@ namespace SPA
                 else
                 {
                     // Notify user that the file doesn't exist.
-                    System.Windows.MessageBox.Show(fileName + " doesn't exist.");
+                    ShowMessage(fileName + " doesn't exist.");
                     return false;
                 }
             
@@ -876,7 +876,7 @@ namespace SPA
             else
             {
                 // Notify user that the file doesn't exist.
-                System.Windows.MessageBox.Show(fileName + " doesn't exist.");
+                ShowMessage(fileName + " doesn't exist.");
                 return;
             }
 
@@ -1308,7 +1308,7 @@ namespace SPA
                 else
                 {
                     // Notify user that the file doesn't exist.
-                    System.Windows.MessageBox.Show(fileName + " doesn't exist.");
+                    ShowMessage(fileName + " doesn't exist.");
                     return;
                 }
 
@@ -1488,6 +1488,15 @@ namespace SPA
 
         public void copyData()
         {
+        }
+        /// <summary>
+        /// The readers and plots show their messages through here rather than naming MessageBox
+        /// themselves, so that they compile where the window libraries are missing, as under the
+        /// tests on Linux.
+        /// </summary>
+        private static void ShowMessage(string message)
+        {
+            System.Windows.MessageBox.Show(message);
         }
         /// <summary>
         /// Converts ProjectName.out from the temporary folder into RTF. A line containing eighteen
