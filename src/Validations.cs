@@ -87,10 +87,7 @@ namespace SPA
         /// </summary>
         public static void InputIntegerValueOnly(TextBox box, KeyEventArgs e)
         {
-            if (!IsDigitKey(e.Key) && !IsEditingKey(e.Key))
-            {
-                e.Handled = true;
-            }
+            FilterKey(box, e, false, false);
         }
 
         /// <summary>
@@ -98,19 +95,7 @@ namespace SPA
         /// </summary>
         public static void InputFloatValueOnly(TextBox box, KeyEventArgs e)
         {
-            if (IsEditingKey(e.Key))
-            {
-                return;
-            }
-            if (countdecimal(box) >= 1 && (checkDigitsAfterDecimal(box) == 3 || IsPointKey(e.Key)))
-            {
-                e.Handled = true;
-                return;
-            }
-            if (!IsDigitKey(e.Key) && !IsPointKey(e.Key))
-            {
-                e.Handled = true;
-            }
+            FilterKey(box, e, true, false);
         }
 
         /// <summary>
@@ -118,11 +103,7 @@ namespace SPA
         /// </summary>
         public static void InputSignedFloatValueOnly(TextBox box, KeyEventArgs e)
         {
-            if ((e.Key == Key.Subtract || e.Key == Key.OemMinus) && box.CaretIndex == 0 && !box.Text.Contains("-"))
-            {
-                return;
-            }
-            InputFloatValueOnly(box, e);
+            FilterKey(box, e, true, true);
         }
 
         public static int countdecimal(TextBox box)
@@ -152,14 +133,41 @@ namespace SPA
             return box.Text != stored;
         }
 
-        private static bool IsDigitKey(Key key)
+        /// <summary>
+        /// Marks the key handled unless it is an editing key or leaves a text that a number may
+        /// hold. The text is judged as the key would leave it, since typing replaces the
+        /// selection.
+        /// </summary>
+        private static void FilterKey(TextBox box, KeyEventArgs e, bool point, bool minus)
         {
-            return (key >= Key.D0 && key <= Key.D9) || (key >= Key.NumPad0 && key <= Key.NumPad9);
-        }
-
-        private static bool IsPointKey(Key key)
-        {
-            return key == Key.Decimal || key == Key.OemPeriod;
+            if (IsEditingKey(e.Key))
+            {
+                return;
+            }
+            string typed = null;
+            if ((e.Key >= Key.D0 && e.Key <= Key.D9) || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9))
+            {
+                typed = "0";
+            }
+            else if (point && (e.Key == Key.Decimal || e.Key == Key.OemPeriod))
+            {
+                typed = ".";
+            }
+            else if (minus && (e.Key == Key.Subtract || e.Key == Key.OemMinus))
+            {
+                typed = "-";
+            }
+            if (typed == null)
+            {
+                e.Handled = true;
+                return;
+            }
+            string text = box.Text.Remove(box.SelectionStart, box.SelectionLength).Insert(box.SelectionStart, typed);
+            int at = text.IndexOf('.');
+            if (text.LastIndexOf('-') > 0 || at != text.LastIndexOf('.') || (at >= 0 && text.Length - at - 1 > 3))
+            {
+                e.Handled = true;
+            }
         }
 
         private static bool IsEditingKey(Key key)

@@ -32,7 +32,9 @@ namespace SPA.Tests
         /// </summary>
         public static string ProgramFile(string name)
         {
+#pragma warning disable SYSLIB0044 // the program builds its paths from CodeBase
             string folder = Path.GetDirectoryName(typeof(StaticPileAnalysisDocuments).Assembly.GetName().CodeBase);
+#pragma warning restore SYSLIB0044
             return folder.Substring(6, folder.Length - 6) + "\\" + name;
         }
 
