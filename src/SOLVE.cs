@@ -821,10 +821,10 @@ namespace SPA
             if (val >= 1 && val < 2)
                 yorder = yorder / 10.0;
             ymax = Math.Ceiling(ymax / (double)yorder) * yorder;
-            // The rounded depth becomes the lower, negative edge. The upper edge is tip_distance,
-            // so the plot runs from minus the depth up to tip_distance.
+            // The rounded depth becomes the lower, negative edge. The upper edge is tip_distance
+            // in the same units, so the plot runs from minus the depth up to tip_distance.
             ymin =-ymax;
-            ymax = m_StaticPileAnalysisDocuments.pile.tip_distance;
+            ymax = m_StaticPileAnalysisDocuments.pile.tip_distance / m_StaticPileAnalysisDocuments.Conv0;
             xorder = .0001; val = xxmax / (double)xorder;
             while (val >= 10)
             {
@@ -1256,7 +1256,7 @@ namespace SPA
                     yorder = yorder / 10.0;
                 ymax = Math.Ceiling(ymax / (double)yorder) * yorder;
                 ymin = -ymax;
-                ymax = m_StaticPileAnalysisDocuments.pile.tip_distance;
+                ymax = m_StaticPileAnalysisDocuments.pile.tip_distance / m_StaticPileAnalysisDocuments.Conv0;
                 xorder = .0001; val = xxmax / (double)xorder;
                 while (val >= 10)
                 {

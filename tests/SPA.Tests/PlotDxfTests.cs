@@ -14,37 +14,36 @@ namespace SPA.Tests
     public class PlotDxfTests
     {
         /// <summary>
-        /// A pile with no tip distance (startnode 2): 20 shaft blocks, 21 horizontal and 10
-        /// vertical springs; combination 1 is all zero, combination 2 holds the values.
+        /// The shaft blocks (20, or 21 with a tip distance), 21 horizontal and 10 vertical
+        /// springs; combination 1 is all zero, combination 2 holds the values.
         /// </summary>
-        private static void WriteResults()
+        private static void WriteResults(int shaft)
         {
             StringBuilder tst = new StringBuilder();
             tst.Append("~NO. COMBINATIONS\n2\n~P-DELTA SECOND-ORDER\n~COMBINATIONS-DISPLACEMENTS\n~NODE 2\n");
             tst.Append("1 0 0 0\n2 0.5 -0.01 0.001\n~P-DELTA SECOND-ORDER\n~COMBINATIONS-FORCES\n");
-            for (int block = 1; block <= 51; block++)
+            for (int block = 1; block <= shaft + 31; block++)
             {
-                if (block == 1 || block == 21)
+                if (block == 1 || block == shaft + 1)
                 {
                     tst.Append("~GROUP\n" + (block == 1 ? "BEAMS" : "FUSES") + "\n");
                 }
                 tst.Append("~ELEMENT " + block + "\nCOMB NODE AXIAL FX FY MZ V4 V5 SHEAR MOMENT\n");
                 tst.Append("1 1 0 0 0 0 0 0 0 0\n2 0 0 0 0 0 0 0 0\n");
                 double axial1 = 0, axial2 = 0, shear = 0, moment1 = 0, moment2 = 0;
-                if (block <= 20)
+                if (block <= shaft)
                 {
-                    // The axial force grows with depth: 72000 at the end of block 10, 144000 at
-                    // the pile point; the largest shear is in block 7 and the largest moment at
-                    // the end of block 5.
-                    axial1 = -7200 * (block - 1);
-                    axial2 = -7200 * block;
+                    // The axial force grows with depth to 144000 at the pile point; the largest
+                    // shear is in block 7 and the largest moment at the end of block 5.
+                    axial1 = -144000 * (block - 1) / shaft;
+                    axial2 = -144000 * block / shaft;
                     shear = block == 7 ? 3000 : 1000;
-                    moment1 = block == 6 ? 120000 : 6000 * (block - 1);
-                    moment2 = block == 5 ? 120000 : 6000 * block;
+                    moment1 = block == 6 ? 120000 : 5000 * (block - 1);
+                    moment2 = block == 5 ? 120000 : 5000 * block;
                 }
                 else
                 {
-                    axial1 = axial2 = block == 30 ? -1200 : block > 41 ? -300 : -500;
+                    axial1 = axial2 = block == 30 ? -1200 : block > shaft + 21 ? -300 : -500;
                 }
                 tst.Append(string.Format("2 {0} {1} 0 0 0 0 0 {2} {3}\n", block, axial1, shear, moment1));
                 tst.Append(string.Format("{0} {1} 0 0 0 0 0 {2} {3}\n", block + 1, axial2, shear, moment2));
@@ -52,7 +51,7 @@ namespace SPA.Tests
             File.WriteAllText(TestFiles.ProgramFile("spa.tst"), tst.ToString());
         }
 
-        private static StaticPileAnalysisDocuments NewPile()
+        private static StaticPileAnalysisDocuments NewPile(double tipDistance)
         {
             StaticPileAnalysisDocuments doc = TestFiles.NewDocument();
             doc.pile.pileno = 1;
@@ -61,7 +60,7 @@ namespace SPA.Tests
             doc.pile.pile_width = 12;
             doc.pile.pile_perimeter = 48;
             doc.pile.area_point = 144;
-            doc.pile.tip_distance = 0;
+            doc.pile.tip_distance = tipDistance;
             doc.pile.horz_steps = 1;
             doc.pile.max_horizontal = 20000;
             return doc;
@@ -70,10 +69,10 @@ namespace SPA.Tests
         /// <summary>
         /// The export as the Save ... DXF buttons run it; gives the texts and the curve's lines.
         /// </summary>
-        private static void Export(bool shear, out List<string> texts, out List<double[]> curve)
+        private static void Export(bool shear, double tipDistance, out List<string> texts, out List<double[]> curve)
         {
-            NewPile();
-            WriteResults();
+            NewPile(tipDistance);
+            WriteResults(tipDistance == 0 ? 20 : 21);
             string file = Path.Combine(TestFiles.NewFolder(), "plot.dxf");
             StaticPileAnalysisDocuments.PlotShear_DXF = shear;
             StaticPileAnalysisDocuments.PlotMoment_DXF = !shear;
@@ -114,7 +113,7 @@ namespace SPA.Tests
         [Fact]
         public void SaveLoadDeflectionDxf_DrawsTheCurveAndThePeakValues()
         {
-            Export(true, out List<string> texts, out List<double[]> curve);
+            Export(true, 0, out List<string> texts, out List<double[]> curve);
 
             AssertPanel(texts);
             Assert.Contains("H LOAD", texts);
@@ -126,15 +125,16 @@ namespace SPA.Tests
         [Fact]
         public void SaveMomentDxf_DrawsOneSegmentAShaftBlockDownThePile()
         {
-            Export(false, out List<string> texts, out List<double[]> curve);
+            // A tip distance of 24 in, 2 ft above the ground: 21 shaft blocks.
+            Export(false, 24, out List<string> texts, out List<double[]> curve);
 
             AssertPanel(texts);
             Assert.Contains(" DEPTH", texts);
-            Assert.Equal(20, curve.Count);
-            // The moment line runs from the pile top at the upper edge to the point at the lower.
+            Assert.Equal(21, curve.Count);
+            // The moment line starts at the tip, on the upper edge, and runs unbroken down the pile.
             Assert.Equal(750, curve[0][1]);
-            Assert.Equal(90, curve[19][3]);
-            Assert.Equal(curve[4][2], curve[5][0]);
+            Assert.Equal(curve[0][3], curve[1][1]);
+            Assert.Equal(curve[5][2], curve[6][0]);
         }
     }
 }
