@@ -10,8 +10,8 @@ namespace SPA
     internal class InputDataReader : InputData<StreamReader>
     {
         /// <summary>
-        /// These counters are static, so they are shared by every reader instance and keep their
-        /// values between imports until ReadInputData resets them at the end of a full read.
+        /// These counters are static, so they are shared by every reader instance. ReadInputData
+        /// resets them at the end of every read, whether it succeeds or throws.
         /// </summary>
         public static int i = 0;
         public static int j = 0;
@@ -135,6 +135,11 @@ namespace SPA
 
                     }
                 }
+            }
+            finally
+            {
+                // The stream is closed and the counters reset whether the read succeeds or fails.
+                this.close();
                 // Required Value to reset Pile Soil Data
                 L = 0;
                 K = 0;
@@ -143,11 +148,6 @@ namespace SPA
                 a = 0;
                 b = 0;
                 c = 0;
-            }
-            finally
-            {
-                // The stream is closed whether the read succeeds or fails.
-                this.close();
             }
             // This publish step is reached only when no line threw.
             StaticPileAnalysisDocuments.SetInstance = m_StaticPileAnalysisDocuments;

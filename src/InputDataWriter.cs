@@ -73,8 +73,8 @@ namespace SPA
             StaticPileAnalysisDocuments staticpiles = StaticPileAnalysisDocuments.Instance;
             WriteHeader(InputDataGroup.PILEDATA);
             WritePILEDATAData(PILEDATA.PILENO, staticpiles.pile.pileno);
-            // The combo index is zero-based but the file stores the type one-based: Axial is 1 and
-            // Lateral is 2.
+            // The combo index is zero-based but the file stores the type one-based: Lateral is 1 and
+            // Axial is 2.
             WritePILEDATAData(PILEDATA.ANLYSISTYPE, staticpiles.pile.analysis_type + 1);
             WritePILEDATAData(PILEDATA.FIXEDATTOP, staticpiles.pile.fixed_top);
             // Values are written in stored base units, not display units, and go through the same

@@ -111,7 +111,7 @@ namespace SPA
                 // Window_Loaded. Keep the factors paired between the two methods so values survive
                 // a round trip.
                 m_StaticPileAnalysisDocuments.pile.pileno = Convert.ToInt32(pileno.Text);
-                // Stored as the zero-based combo index: Axial is 0 and Lateral is 1.
+                // Stored as the zero-based combo index: Lateral is 0 and Axial is 1.
                 m_StaticPileAnalysisDocuments.pile.analysis_type = Convert.ToInt32(analysistype.SelectedIndex);
                 m_StaticPileAnalysisDocuments.pile.fixed_top  = Convert.ToString(fixedTop.Text);
                 m_StaticPileAnalysisDocuments.pile.pile_length = Convert.ToDouble(bottomlength.Text) * conv_0;

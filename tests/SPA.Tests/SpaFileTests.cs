@@ -130,6 +130,20 @@ namespace SPA.Tests
             }
         }
 
+        [Fact]
+        public void Open_AfterAFileThatFailsToRead_ReadsTheNextFileFromTheFirstSlot()
+        {
+            TestFiles.NewDocument();
+            string broken = WriteFile(Units + SoilData() + JobAndPile.Replace("Pile Width = 12", "Pile Width = "));
+            string valid = WriteFile(Units + SoilData().Replace("SHEAR = 1\n", "SHEAR = 7\n") + JobAndPile);
+
+            Exception error = Assert.Throws<Exception>(() => new InputDataReader(broken).ReadInputData());
+            Assert.Equal("Pile Data is not in correct format", error.Message);
+            Assert.True(new InputDataReader(valid).ReadInputData());
+
+            Assert.Equal(new double[] { 7, 2, 3, 4, 5, 6, 7, 8, 9, 10 }, StaticPileAnalysisDocuments.Instance.pile.shear_transfer);
+        }
+
         [Theory]
         [InlineData("*****PILE DATA*****\nPile No = 3\nPile Length = forty\n", "Pile Data is not in correct format")]
         [InlineData("*****UNITS*****\nLength Units = Furlong\n", "Unit Section not in correct format")]
