@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using System.Windows;
 
@@ -52,13 +54,16 @@ namespace SPA
 
         /// <summary>
         /// Writes every section in the fixed order the solver reads them: UNITS, NODE, SUPPORT,
-        /// ELEM, MAT, PROP, NLOAD, COND, COMB, SETUP, OPTION. Any exception is swallowed, which
-        /// leaves a partial file and an open stream, and the caller is not told.
+        /// ELEM, MAT, PROP, NLOAD, COND, COMB, SETUP, OPTION. Numbers are written with a decimal
+        /// point whatever the locale. An exception closes spa.in and goes on to the caller, which
+        /// then does not run the analysis.
         /// </summary>
         public void CreateFile()
         {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             try
             {
+                Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
                 double dxvec, dyvec, spring, slip;
                 double[] as1 = new double[21];
 
@@ -497,10 +502,10 @@ namespace SPA
                     sw.WriteLine("Dummy");
                     // Each node's spring is a weighted average of neighbouring moduli over its
                     // tributary length. The interior nodes use the 1-10-1 Simpson-like weights
-                    // over 12. The ends use one-sided weights (7, 6, -1), divided by 48 at the top
-                    // and by 24 at the base.
+                    // over 12. The ends, with half a segment each, use one-sided weights (7, 6,
+                    // -1) over 24.
                     if (!Convert.ToBoolean(i))
-                        spring = (7 * as1[0] + 6 * as1[1] - as1[2]) / 48;
+                        spring = (7 * as1[0] + 6 * as1[1] - as1[2]) / 24;
                     else if (i == 20)
                         spring = (7 * as1[20] + 6 * as1[19] - as1[18]) / 24;
                     else
@@ -570,7 +575,7 @@ namespace SPA
                 {
                     // There are horz_steps+1 load cases, ramping the horizontal load linearly from
                     // 0 to max_horizontal under a constant vertical load. horz_steps must be
-                    // nonzero, or the integer division by zero throws and is swallowed.
+                    // nonzero, or the loads are divided by zero.
                     for (int i = 0; i <= (m_StaticPileAnalysisDocuments.pile.horz_steps); i++)
                     {
                         sw.WriteLine((i+1) + " 1 ");
@@ -745,14 +750,14 @@ namespace SPA
 				sw.WriteLine(" ");
 				sw.WriteLine("#");
 				#endregion
-
-				// Closing the writer flushes it. The solver must not read spa.in until this has
-				// run.
-				sw.Close();
-                file.Close();
             }
-            catch (Exception)
+            finally
             {
+                Thread.CurrentThread.CurrentCulture = culture;
+                // Closing the writer flushes it. The solver must not read spa.in until this has
+                // run.
+                sw.Close();
+                file.Close();
             }
         }
 
@@ -807,6 +812,7 @@ namespace SPA
                 IntPtr analysisx = GetProcAddress(hDLL, "Analysis");
                 if (analysisx.ToInt32() == 0)
                 {
+                    FreeLibrary(hDLL);
                     ErrorMessage errmessage = new ErrorMessage("Analysis doesn't exist.");
                     errmessage.Owner = System.Windows.Application.Current.MainWindow;
                     errmessage.ShowDialog();
@@ -818,8 +824,8 @@ namespace SPA
                 // blocks the UI thread until the solver finishes.
                 bool error = Analysis(ProgramName, ProgramPath, ProjPathAndName, ProjDesc, JobID, OutMode);
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
-                // The library is freed only on the success path after loading. The early returns
-                // above happen before this point or before any handle is obtained.
+                // The library is freed here once the solver returns, and above when the export is
+                // missing.
                 FreeLibrary(hDLL);
                 if (!error)
                 {

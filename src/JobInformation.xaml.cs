@@ -75,13 +75,13 @@ namespace SPA
         }
 
         /// <summary>
-        /// Lets Tab, number-pad digits and top-row digits through; any other key is marked handled
-        /// and swallowed.
+        /// Lets Tab, the editing keys, number-pad digits and top-row digits through; any other key
+        /// is marked handled and swallowed.
         /// </summary>
         private void IntegerValue(object sender, KeyEventArgs e)
         {
             String value = e.Key.ToString();
-            if (value == "Tab")
+            if (value == "Tab" || value == "Back" || value == "Delete" || value == "Left" || value == "Right")
             {
                 return;
             }
@@ -118,7 +118,7 @@ namespace SPA
         private void FloatValue(object sender, KeyEventArgs e)
         {
             String value = e.Key.ToString();
-            if (value == "Tab")
+            if (value == "Tab" || value == "Back" || value == "Delete" || value == "Left" || value == "Right")
             {
                 return;
             }
@@ -169,9 +169,8 @@ namespace SPA
                 return;
             }
 
-            // Lets through any key whose name starts with 'O', which includes OemPeriod for the
-            // first point.
-            if (keyChar == 'O')
+            // Lets through OemPeriod for the first point.
+            if (value == "OemPeriod")
             {
                 return;
             }

@@ -108,8 +108,7 @@ namespace SPA
                 if (result == 1)
                 {
                     // A document still named "New" has no path yet, so the user must pick one. If
-                    // that dialog is dismissed, nothing is saved and checkedit stays set, yet the
-                    // window still closes.
+                    // that dialog is dismissed, nothing is saved and the window stays open.
                     if (SPAUserControl.NameFile == "New")
                     {
                         SaveFileDialog fileDialog = new SaveFileDialog();
@@ -128,6 +127,10 @@ namespace SPA
                             // The split result is not used afterwards.
                             string[] strCnames = filepath.Split('\\');
                             StaticPileAnalysisDocuments.checkedit = false;
+                        }
+                        else
+                        {
+                            e.Cancel = true;
                         }
                     }
                     else

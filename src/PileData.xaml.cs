@@ -86,7 +86,9 @@ namespace SPA
                     if (!Validations.TextBoxValidation(pointarea, 6 / Math.Pow(conv_10, 2), 10000 / Math.Pow(conv_10, 2))) return;
                     if (!Validations.TextBoxValidation(modulusE, 1e6 / conv4_10, 1e8 / conv4_10)) return;
                     // Distance to Top is not range-checked here, and an empty box is allowed; it
-                    // is stored as 0 further down.
+                    // is stored as 0 further down. Text that is no number throws here, before
+                    // anything is stored.
+                    if (toplength.Text.Length != 0) Convert.ToDouble(toplength.Text);
                     if (!Validations.TextBoxValidation(inertiaIx, 5 / conv4_11, 1e8 / conv4_11)) return;
                 }
                 catch (Exception)

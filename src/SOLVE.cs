@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.IO;
 
@@ -218,9 +219,9 @@ namespace SPA
                                     sLine = m_DataReader.ReadLine();
                                     sLine = sLine.Trim();
                                     string[] dum = sLine.Split(' ');
-                                    dis[0][lc] = Convert.ToDouble(dum[1]);
-                                    dis[1][lc] = Convert.ToDouble(dum[2]);
-                                    dis[2][lc] = Convert.ToDouble(dum[3]);
+                                    dis[0][lc] = Convert.ToDouble(dum[1], CultureInfo.InvariantCulture);
+                                    dis[1][lc] = Convert.ToDouble(dum[2], CultureInfo.InvariantCulture);
+                                    dis[2][lc] = Convert.ToDouble(dum[3], CultureInfo.InvariantCulture);
                                     // For analysis_type 0 the x range comes from row 0 and the y
                                     // range from the maximum horizontal load. Otherwise they come
                                     // from row 1 and the maximum vertical load.
@@ -237,9 +238,9 @@ namespace SPA
                                     sLine = m_DataReader.ReadLine();
                                     sLine = sLine.Trim();
                                     string[] dum = sLine.Split(' ');
-                                    dis[0][lc] = Convert.ToDouble(dum[1]);
-                                    dis[1][lc] = Convert.ToDouble(dum[2]);
-                                    dis[2][lc] = Convert.ToDouble(dum[3]);
+                                    dis[0][lc] = Convert.ToDouble(dum[1], CultureInfo.InvariantCulture);
+                                    dis[1][lc] = Convert.ToDouble(dum[2], CultureInfo.InvariantCulture);
+                                    dis[2][lc] = Convert.ToDouble(dum[3], CultureInfo.InvariantCulture);
                                     _xmin = Math.Min(_xmin, dis[1][lc]);
                                     _xmax = Math.Max(_xmax, dis[1][lc]);
                                 }
@@ -281,19 +282,19 @@ namespace SPA
                                     string[] dum1 = sLine1.Split(' ');
                                     string[] dum2 = sLine2.Split(' ');
 
-                                    pfor[0][ff] = Convert.ToDouble(dum1[4]);
-                                    pfor[1][ff] = Convert.ToDouble(dum1[8]);
-                                    pfor[2][ff] = Convert.ToDouble(dum1[2]);
-                                    pfor[3][ff] = Convert.ToDouble(dum1[9]);
-                                    pfor[4][ff] = Convert.ToDouble(dum1[5]);
-                                    pfor[5][ff] = Convert.ToDouble(dum1[3]);
+                                    pfor[0][ff] = Convert.ToDouble(dum1[4], CultureInfo.InvariantCulture);
+                                    pfor[1][ff] = Convert.ToDouble(dum1[8], CultureInfo.InvariantCulture);
+                                    pfor[2][ff] = Convert.ToDouble(dum1[2], CultureInfo.InvariantCulture);
+                                    pfor[3][ff] = Convert.ToDouble(dum1[9], CultureInfo.InvariantCulture);
+                                    pfor[4][ff] = Convert.ToDouble(dum1[5], CultureInfo.InvariantCulture);
+                                    pfor[5][ff] = Convert.ToDouble(dum1[3], CultureInfo.InvariantCulture);
 
-                                    pfor[6][ff] = Convert.ToDouble(dum2[3]);
-                                    pfor[7][ff] = Convert.ToDouble(dum2[7]);
-                                    pfor[8][ff] = Convert.ToDouble(dum2[1]);
-                                    pfor[9][ff] = Convert.ToDouble(dum2[8]);
-                                    pfor[10][ff] = Convert.ToDouble(dum2[4]);
-                                    pfor[11][ff] = Convert.ToDouble(dum2[2]);
+                                    pfor[6][ff] = Convert.ToDouble(dum2[3], CultureInfo.InvariantCulture);
+                                    pfor[7][ff] = Convert.ToDouble(dum2[7], CultureInfo.InvariantCulture);
+                                    pfor[8][ff] = Convert.ToDouble(dum2[1], CultureInfo.InvariantCulture);
+                                    pfor[9][ff] = Convert.ToDouble(dum2[8], CultureInfo.InvariantCulture);
+                                    pfor[10][ff] = Convert.ToDouble(dum2[4], CultureInfo.InvariantCulture);
+                                    pfor[11][ff] = Convert.ToDouble(dum2[2], CultureInfo.InvariantCulture);
 
                                 }
                                 for (lc = 0; lc < nc; lc++)
@@ -329,19 +330,19 @@ namespace SPA
                                     string[] dum1 = sLine1.Split(' ');
                                     string[] dum2 = sLine2.Split(' ');
 
-                                    pfor[0][ff] = Convert.ToDouble(dum1[4]);
-                                    pfor[1][ff] = Convert.ToDouble(dum1[8]);
-                                    pfor[2][ff] = Convert.ToDouble(dum1[2]);
-                                    pfor[3][ff] = Convert.ToDouble(dum1[9]);
-                                    pfor[4][ff] = Convert.ToDouble(dum1[5]);
-                                    pfor[5][ff] = Convert.ToDouble(dum1[3]);
+                                    pfor[0][ff] = Convert.ToDouble(dum1[4], CultureInfo.InvariantCulture);
+                                    pfor[1][ff] = Convert.ToDouble(dum1[8], CultureInfo.InvariantCulture);
+                                    pfor[2][ff] = Convert.ToDouble(dum1[2], CultureInfo.InvariantCulture);
+                                    pfor[3][ff] = Convert.ToDouble(dum1[9], CultureInfo.InvariantCulture);
+                                    pfor[4][ff] = Convert.ToDouble(dum1[5], CultureInfo.InvariantCulture);
+                                    pfor[5][ff] = Convert.ToDouble(dum1[3], CultureInfo.InvariantCulture);
 
-                                    pfor[6][ff] = Convert.ToDouble(dum2[3]);
-                                    pfor[7][ff] = Convert.ToDouble(dum2[7]);
-                                    pfor[8][ff] = Convert.ToDouble(dum2[1]);
-                                    pfor[9][ff] = Convert.ToDouble(dum2[8]);
-                                    pfor[10][ff] = Convert.ToDouble(dum2[4]);
-                                    pfor[11][ff] = Convert.ToDouble(dum2[2]);
+                                    pfor[6][ff] = Convert.ToDouble(dum2[3], CultureInfo.InvariantCulture);
+                                    pfor[7][ff] = Convert.ToDouble(dum2[7], CultureInfo.InvariantCulture);
+                                    pfor[8][ff] = Convert.ToDouble(dum2[1], CultureInfo.InvariantCulture);
+                                    pfor[9][ff] = Convert.ToDouble(dum2[8], CultureInfo.InvariantCulture);
+                                    pfor[10][ff] = Convert.ToDouble(dum2[4], CultureInfo.InvariantCulture);
+                                    pfor[11][ff] = Convert.ToDouble(dum2[2], CultureInfo.InvariantCulture);
 
                                 }
                                 for (lc = 0; lc < nc; lc++)
@@ -369,19 +370,19 @@ namespace SPA
                                     string[] dum1 = sLine1.Split(' ');
                                     string[] dum2 = sLine2.Split(' ');
 
-                                    pfor[0][ff] = Convert.ToDouble(dum1[4]);
-                                    pfor[1][ff] = Convert.ToDouble(dum1[8]);
-                                    pfor[2][ff] = Convert.ToDouble(dum1[2]);
-                                    pfor[3][ff] = Convert.ToDouble(dum1[9]);
-                                    pfor[4][ff] = Convert.ToDouble(dum1[5]);
-                                    pfor[5][ff] = Convert.ToDouble(dum1[3]);
+                                    pfor[0][ff] = Convert.ToDouble(dum1[4], CultureInfo.InvariantCulture);
+                                    pfor[1][ff] = Convert.ToDouble(dum1[8], CultureInfo.InvariantCulture);
+                                    pfor[2][ff] = Convert.ToDouble(dum1[2], CultureInfo.InvariantCulture);
+                                    pfor[3][ff] = Convert.ToDouble(dum1[9], CultureInfo.InvariantCulture);
+                                    pfor[4][ff] = Convert.ToDouble(dum1[5], CultureInfo.InvariantCulture);
+                                    pfor[5][ff] = Convert.ToDouble(dum1[3], CultureInfo.InvariantCulture);
 
-                                    pfor[6][ff] = Convert.ToDouble(dum2[3]);
-                                    pfor[7][ff] = Convert.ToDouble(dum2[7]);
-                                    pfor[8][ff] = Convert.ToDouble(dum2[1]);
-                                    pfor[9][ff] = Convert.ToDouble(dum2[8]);
-                                    pfor[10][ff] = Convert.ToDouble(dum2[4]);
-                                    pfor[11][ff] = Convert.ToDouble(dum2[2]);
+                                    pfor[6][ff] = Convert.ToDouble(dum2[3], CultureInfo.InvariantCulture);
+                                    pfor[7][ff] = Convert.ToDouble(dum2[7], CultureInfo.InvariantCulture);
+                                    pfor[8][ff] = Convert.ToDouble(dum2[1], CultureInfo.InvariantCulture);
+                                    pfor[9][ff] = Convert.ToDouble(dum2[8], CultureInfo.InvariantCulture);
+                                    pfor[10][ff] = Convert.ToDouble(dum2[4], CultureInfo.InvariantCulture);
+                                    pfor[11][ff] = Convert.ToDouble(dum2[2], CultureInfo.InvariantCulture);
 
                                 }
                                 for (lc = 0; lc < nc; lc++)
@@ -410,6 +411,12 @@ namespace SPA
             catch (System.IO.FileNotFoundException e)
             {
                 ShowMessage(e.Message.ToString());
+            }
+            finally
+            {
+                // Still open only when a line failed to read.
+                if (m_DataReader != null)
+                    m_DataReader.Close();
             }
             return false;
         }
@@ -479,19 +486,19 @@ namespace SPA
                                     string[] dum1 = sLine1.Split(' ');
                                     string[] dum2 = sLine2.Split(' ');
 
-                                    pfor[0][ff] = Convert.ToDouble(dum1[4]);
-                                    pfor[1][ff] = Convert.ToDouble(dum1[8]);
-                                    pfor[2][ff] = Convert.ToDouble(dum1[2]);
-                                    pfor[3][ff] = Convert.ToDouble(dum1[9]);
-                                    pfor[4][ff] = Convert.ToDouble(dum1[5]);
-                                    pfor[5][ff] = Convert.ToDouble(dum1[3]);
+                                    pfor[0][ff] = Convert.ToDouble(dum1[4], CultureInfo.InvariantCulture);
+                                    pfor[1][ff] = Convert.ToDouble(dum1[8], CultureInfo.InvariantCulture);
+                                    pfor[2][ff] = Convert.ToDouble(dum1[2], CultureInfo.InvariantCulture);
+                                    pfor[3][ff] = Convert.ToDouble(dum1[9], CultureInfo.InvariantCulture);
+                                    pfor[4][ff] = Convert.ToDouble(dum1[5], CultureInfo.InvariantCulture);
+                                    pfor[5][ff] = Convert.ToDouble(dum1[3], CultureInfo.InvariantCulture);
 
-                                    pfor[6][ff] = Convert.ToDouble(dum2[3]);
-                                    pfor[7][ff] = Convert.ToDouble(dum2[7]);
-                                    pfor[8][ff] = Convert.ToDouble(dum2[1]);
-                                    pfor[9][ff] = Convert.ToDouble(dum2[8]);
-                                    pfor[10][ff] = Convert.ToDouble(dum2[4]);
-                                    pfor[11][ff] = Convert.ToDouble(dum2[2]);
+                                    pfor[6][ff] = Convert.ToDouble(dum2[3], CultureInfo.InvariantCulture);
+                                    pfor[7][ff] = Convert.ToDouble(dum2[7], CultureInfo.InvariantCulture);
+                                    pfor[8][ff] = Convert.ToDouble(dum2[1], CultureInfo.InvariantCulture);
+                                    pfor[9][ff] = Convert.ToDouble(dum2[8], CultureInfo.InvariantCulture);
+                                    pfor[10][ff] = Convert.ToDouble(dum2[4], CultureInfo.InvariantCulture);
+                                    pfor[11][ff] = Convert.ToDouble(dum2[2], CultureInfo.InvariantCulture);
 
                                 }
                                 // Only the last combination, index nc - 1, enters the range, the
@@ -535,7 +542,8 @@ namespace SPA
             // A nonzero tip_distance gives startnode 1, which adds one leading block to the force
             // bands; PlotMOM draws that block from tip_distance down to zero.
             startnode = Convert.ToBoolean(m_StaticPileAnalysisDocuments.pile.tip_distance) ? 1 : 2;
-            ReadDataShear();
+            if (!ReadDataShear())
+                return;
             // ud divides deflections and u forces. u1 = Conv13 * Conv14 divides moments and u2 =
             // Conv13 / Conv14 / Conv14 divides pressures. Example: Conv13 2 and Conv14 4 give u1 8
             // and u2 0.125.
@@ -608,7 +616,8 @@ namespace SPA
             _SPAGraphics = SPAGraphicsST.Instance;
 
             startnode = Convert.ToBoolean(m_StaticPileAnalysisDocuments.pile.tip_distance) ? 1 : 2;
-            ReadDataShear();
+            if (!ReadDataShear())
+                return;
             ud = m_StaticPileAnalysisDocuments.Conv11;
             u = m_StaticPileAnalysisDocuments.Conv13;
             u1 = m_StaticPileAnalysisDocuments.Conv13 * m_StaticPileAnalysisDocuments.Conv14;
@@ -805,7 +814,8 @@ namespace SPA
             _ymax = (double)(m_StaticPileAnalysisDocuments.pile.pile_length) + m_StaticPileAnalysisDocuments.pile.tip_distance;
 
 
-            ReadDataMoment();
+            if (!ReadDataMoment())
+                return;
             _SPAGraphics.m_SPAGraphics.opnwk(ref horiz, ref vert);
             xmax = _xmax;
             xmin = _xmin; ymax = _ymax; ymin = _ymin;
@@ -910,19 +920,19 @@ namespace SPA
                                 string[] dum1 = sLine1.Split(' ');
                                 string[] dum2 = sLine2.Split(' ');
 
-                                pfor[0][ff] = Convert.ToDouble(dum1[4]);
-                                pfor[1][ff] = Convert.ToDouble(dum1[8]);
-                                pfor[2][ff] = Convert.ToDouble(dum1[2]);
-                                pfor[3][ff] = Convert.ToDouble(dum1[9]);
-                                pfor[4][ff] = Convert.ToDouble(dum1[5]);
-                                pfor[5][ff] = Convert.ToDouble(dum1[3]);
+                                pfor[0][ff] = Convert.ToDouble(dum1[4], CultureInfo.InvariantCulture);
+                                pfor[1][ff] = Convert.ToDouble(dum1[8], CultureInfo.InvariantCulture);
+                                pfor[2][ff] = Convert.ToDouble(dum1[2], CultureInfo.InvariantCulture);
+                                pfor[3][ff] = Convert.ToDouble(dum1[9], CultureInfo.InvariantCulture);
+                                pfor[4][ff] = Convert.ToDouble(dum1[5], CultureInfo.InvariantCulture);
+                                pfor[5][ff] = Convert.ToDouble(dum1[3], CultureInfo.InvariantCulture);
 
-                                pfor[6][ff] = Convert.ToDouble(dum2[3]);
-                                pfor[7][ff] = Convert.ToDouble(dum2[7]);
-                                pfor[8][ff] = Convert.ToDouble(dum2[1]);
-                                pfor[9][ff] = Convert.ToDouble(dum2[8]);
-                                pfor[10][ff] = Convert.ToDouble(dum2[4]);
-                                pfor[11][ff] = Convert.ToDouble(dum2[2]);
+                                pfor[6][ff] = Convert.ToDouble(dum2[3], CultureInfo.InvariantCulture);
+                                pfor[7][ff] = Convert.ToDouble(dum2[7], CultureInfo.InvariantCulture);
+                                pfor[8][ff] = Convert.ToDouble(dum2[1], CultureInfo.InvariantCulture);
+                                pfor[9][ff] = Convert.ToDouble(dum2[8], CultureInfo.InvariantCulture);
+                                pfor[10][ff] = Convert.ToDouble(dum2[4], CultureInfo.InvariantCulture);
+                                pfor[11][ff] = Convert.ToDouble(dum2[2], CultureInfo.InvariantCulture);
                               
                             }
                             if (i == 1 && Convert.ToBoolean(m_StaticPileAnalysisDocuments.pile.tip_distance))
@@ -1055,7 +1065,8 @@ namespace SPA
             m_StaticPileAnalysisDocuments = StaticPileAnalysisDocuments.Instance;
             _SPAGraphics = SPAGraphicsST.Instance;
             startnode = Convert.ToBoolean(m_StaticPileAnalysisDocuments.pile.tip_distance) ? 1 : 2;
-            ReadDataShear();
+            if (!ReadDataShear())
+                return;
 
 
             ud = m_StaticPileAnalysisDocuments.Conv11;
@@ -1063,9 +1074,9 @@ namespace SPA
             u1 = m_StaticPileAnalysisDocuments.Conv13 * m_StaticPileAnalysisDocuments.Conv14;
             u2 = (m_StaticPileAnalysisDocuments.Conv13 / m_StaticPileAnalysisDocuments.Conv14) / (m_StaticPileAnalysisDocuments.Conv14);
 
-            // The moment branch opens its own workstation, so one is opened here only when that
-            // branch will not run.
-            if (StaticPileAnalysisDocuments.PlotMoment_DXF == false)
+            // The moment branch opens its own workstation, so one is opened here only when the
+            // deflection plot is drawn or that branch will not run.
+            if (StaticPileAnalysisDocuments.PlotMoment_DXF == false || StaticPileAnalysisDocuments.PlotShear_DXF == true)
                 _SPAGraphics.m_SPAGraphics.opnwk(ref horiz, ref vert);
 
             if (StaticPileAnalysisDocuments.PlotShear_DXF == true)
@@ -1240,7 +1251,8 @@ namespace SPA
 
 
                 // nc and pfor here come from the ReadDataShear call at the top of this method.
-                ReadDataMoment();
+                if (!ReadDataMoment())
+                    return;
                 _SPAGraphics.m_SPAGraphics.opnwk(ref horiz, ref vert);
                 xmax = _xmax;
                 xmin = _xmin; ymax = _ymax; ymin = _ymin;
@@ -1340,19 +1352,19 @@ namespace SPA
                                     string[] dum1 = sLine1.Split(' ');
                                     string[] dum2 = sLine2.Split(' ');
 
-                                    pfor[0][ff] = Convert.ToDouble(dum1[4]);
-                                    pfor[1][ff] = Convert.ToDouble(dum1[8]);
-                                    pfor[2][ff] = Convert.ToDouble(dum1[2]);
-                                    pfor[3][ff] = Convert.ToDouble(dum1[9]);
-                                    pfor[4][ff] = Convert.ToDouble(dum1[5]);
-                                    pfor[5][ff] = Convert.ToDouble(dum1[3]);
+                                    pfor[0][ff] = Convert.ToDouble(dum1[4], CultureInfo.InvariantCulture);
+                                    pfor[1][ff] = Convert.ToDouble(dum1[8], CultureInfo.InvariantCulture);
+                                    pfor[2][ff] = Convert.ToDouble(dum1[2], CultureInfo.InvariantCulture);
+                                    pfor[3][ff] = Convert.ToDouble(dum1[9], CultureInfo.InvariantCulture);
+                                    pfor[4][ff] = Convert.ToDouble(dum1[5], CultureInfo.InvariantCulture);
+                                    pfor[5][ff] = Convert.ToDouble(dum1[3], CultureInfo.InvariantCulture);
 
-                                    pfor[6][ff] = Convert.ToDouble(dum2[3]);
-                                    pfor[7][ff] = Convert.ToDouble(dum2[7]);
-                                    pfor[8][ff] = Convert.ToDouble(dum2[1]);
-                                    pfor[9][ff] = Convert.ToDouble(dum2[8]);
-                                    pfor[10][ff] = Convert.ToDouble(dum2[4]);
-                                    pfor[11][ff] = Convert.ToDouble(dum2[2]);
+                                    pfor[6][ff] = Convert.ToDouble(dum2[3], CultureInfo.InvariantCulture);
+                                    pfor[7][ff] = Convert.ToDouble(dum2[7], CultureInfo.InvariantCulture);
+                                    pfor[8][ff] = Convert.ToDouble(dum2[1], CultureInfo.InvariantCulture);
+                                    pfor[9][ff] = Convert.ToDouble(dum2[8], CultureInfo.InvariantCulture);
+                                    pfor[10][ff] = Convert.ToDouble(dum2[4], CultureInfo.InvariantCulture);
+                                    pfor[11][ff] = Convert.ToDouble(dum2[2], CultureInfo.InvariantCulture);
 
                                 }
                                 if (i == 1 && Convert.ToBoolean(m_StaticPileAnalysisDocuments.pile.tip_distance))
@@ -1531,6 +1543,8 @@ namespace SPA
 
             while (sLine != null)
             {
+                // Backslashes and braces are RTF's own characters, so the report's are escaped.
+                string text = sLine.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
                 if(sLine.Contains("=================="))
                 {
                     // toggle flips on every rule line, and 1 means inside a block.
@@ -1549,7 +1563,7 @@ namespace SPA
                             
                         }
                         string subhd = m_DataReader.ReadLine();
-                        _fnprint.PrintSubHeaders(subhd);
+                        _fnprint.PrintSubHeaders(subhd.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}"));
                         
                     }
                     else
@@ -1562,17 +1576,17 @@ namespace SPA
                 }
                 else if(toggle != 0)
                 {
-                    _fnprint.fnprint("{\\b\\par " + sLine  + "}{}");
+                    _fnprint.fnprint("{\\b\\par " + text  + "}{}");
                     bold = true;
                 }
                 else if(bold)
                 {
                     bold = false;
-                    _fnprint.fnprint("{\\pard " + sLine + "}{}");
+                    _fnprint.fnprint("{\\pard " + text + "}{}");
                 }
                 else
                 {
-                    _fnprint.fnprint("{\\par " + sLine + "}{}");
+                    _fnprint.fnprint("{\\par " + text + "}{}");
                 }
 
                 sLine = m_DataReader.ReadLine();

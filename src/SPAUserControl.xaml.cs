@@ -91,8 +91,8 @@ namespace SPA
         private void NewFile(object sender, RoutedEventArgs e)
         {
 
-            // A "Yes" answer (1) saves first; any other answer continues and discards unsaved
-            // edits, because this prompt offers no way to cancel.
+            // A "Yes" answer (1) saves first, and a cancelled Save As stops here; any other answer
+            // continues and discards unsaved edits, because this prompt offers no way to cancel.
             m_StaticPileAnalysisDocuments = StaticPileAnalysisDocuments.Instance;
             if (StaticPileAnalysisDocuments.checkedit == true)
             {
@@ -104,14 +104,18 @@ namespace SPA
                 if (ans == 1)
                 {
                     Save(null, null);
+                    if (StaticPileAnalysisDocuments.checkedit == true)
+                        return;
                     StaticPileAnalysisDocuments.checkedit = false;
                 }
             }
             StaticPileAnalysisDocuments.bmpFlag = false;
             StaticPileAnalysisDocuments.LoadbmpFlag = false;
             // Default mode loads Default.spa from the current directory when that file exists, and
-            // resets the document state in either case.
+            // resets the document state in either case. The new document has no file yet, so Save
+            // asks for one.
             this.Open(OpenMode.Default, "");
+            NameFile = "New";
             StaticPileAnalysisDocuments.PlotShear = false;
             StaticPileAnalysisDocuments.PlotMoment = false;
             this.Graphicspanel.Refresh();
@@ -125,7 +129,10 @@ namespace SPA
                 result = System.Windows.MessageBox.Show("Do you want to save the File?", "Information", System.Windows.MessageBoxButton.YesNoCancel, System.Windows.MessageBoxImage.Question);
                 if (result == System.Windows.MessageBoxResult.Yes)
                 {
+                    // A cancelled Save As keeps the edits and stops the open.
                     Save(null, null);
+                    if (StaticPileAnalysisDocuments.checkedit == true)
+                        return;
                     StaticPileAnalysisDocuments.checkedit = false;
                 }
                 else if (result == System.Windows.MessageBoxResult.Cancel)
@@ -162,8 +169,8 @@ namespace SPA
                 openFileDlg.Title = "Open";
 
 
-                // Read errors in this branch are swallowed. The method then returns false, and the
-                // title and file name are left unchanged.
+                // A read error is shown to the user. The method then returns false, and the title
+                // and file name are left unchanged.
                 if (openFileDlg.ShowDialog() == true)
                 {
                     strFileName = openFileDlg.FileName;
@@ -202,8 +209,9 @@ namespace SPA
                         StaticPileAnalysisDocuments.PlotMoment = false;
                         this.Graphicspanel.Refresh();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        System.Windows.MessageBox.Show("Error in reading file!\n" + ex.Message);
                     }
                 }
                 else
@@ -383,6 +391,9 @@ namespace SPA
                 if (ans == 1)
                 {
                     Save(null, null);
+                    // A cancelled Save As leaves the edits unsaved, and the window stays open.
+                    if (StaticPileAnalysisDocuments.checkedit == true)
+                        return;
                     StaticPileAnalysisDocuments.checkedit = false;
                     // Close is called after checkedit is cleared, so any close handler that checks
                     // for unsaved edits will not prompt a second time.
@@ -728,7 +739,7 @@ namespace SPA
                         return;
                     }
                 }
-                ProgressReport dlg = new ProgressReport();
+                dlg = new ProgressReport();
                 dlg.Owner = Application.Current.MainWindow;
                 dlg.Show();
 
@@ -757,6 +768,13 @@ namespace SPA
             }
             catch (Exception ex)
             {
+                // The progress window closes and the user is told why the solve stopped.
+                if (dlg != null)
+                {
+                    dlg.Close();
+                    dlg = null;
+                }
+                System.Windows.MessageBox.Show("Error during analysis!\n" + ex.Message);
                 this.Graphicspanel.Refresh();
             }
         }
@@ -1066,21 +1084,24 @@ namespace SPA
                     mainpanel.Height = Height;
                     mainpanel.Width = Height;
                 }
-                // Bitmaps are loaded from the executable folder on every paint: soil.bmp when
-                // bmpFlag is set, load.bmp when LoadbmpFlag is set, Geometry.bmp otherwise. A
-                // missing file makes FromFile throw inside Paint.
+                // Bitmaps are loaded from the executable folder on every paint, and released after
+                // it: soil.bmp when bmpFlag is set, load.bmp when LoadbmpFlag is set, Geometry.bmp
+                // otherwise. A missing file makes FromFile throw inside Paint.
                 string pathfolder = System.Windows.Forms.Application.StartupPath;
                 if (StaticPileAnalysisDocuments.bmpFlag)
                 {
-                    e.Graphics.DrawImage(System.Drawing.Image.FromFile(pathfolder + "\\soil.bmp"), mainpanel);
+                    using (System.Drawing.Image bitmap = System.Drawing.Image.FromFile(pathfolder + "\\soil.bmp"))
+                        e.Graphics.DrawImage(bitmap, mainpanel);
                 }
                 else if (StaticPileAnalysisDocuments.LoadbmpFlag)
                 {
-                    e.Graphics.DrawImage(System.Drawing.Image.FromFile(pathfolder + "\\load.bmp"), mainpanel);
+                    using (System.Drawing.Image bitmap = System.Drawing.Image.FromFile(pathfolder + "\\load.bmp"))
+                        e.Graphics.DrawImage(bitmap, mainpanel);
                 }
                 else
                 {
-                    e.Graphics.DrawImage(System.Drawing.Image.FromFile(pathfolder + "\\Geometry.bmp"), mainpanel);
+                    using (System.Drawing.Image bitmap = System.Drawing.Image.FromFile(pathfolder + "\\Geometry.bmp"))
+                        e.Graphics.DrawImage(bitmap, mainpanel);
                 }
             }
 
@@ -1095,6 +1116,8 @@ namespace SPA
             System.Drawing.Graphics gg = this.DrawingPanel.CreateGraphics();
             System.Drawing.SolidBrush aa = new System.Drawing.SolidBrush(System.Drawing.Color.Pink);
             gg.FillRectangle(aa, 0, 0, 500, 500);
+            aa.Dispose();
+            gg.Dispose();
         }
         private void WindowsFormsHost_Loaded(object sender, RoutedEventArgs e)
         {

@@ -180,6 +180,15 @@ namespace SPA
                                                     grid.Focus();
                                                     return;
                                                 }
+                                                if (dresult < 0)
+                                                {
+                                                    grid[ii, jj].Selected = true;
+                                                    ErrorMessage error = new ErrorMessage("Value must be positive.");
+                                                    error.Owner = System.Windows.Application.Current.MainWindow;
+                                                    error.Title = "Error";
+                                                    error.ShowDialog();
+                                                    return;
+                                                }
                                             }
                                         }
                                     if (!Validations.TextBoxValidation(soilBs))
@@ -224,9 +233,8 @@ namespace SPA
                                     m_StaticPileAnalysisDocuments.pile.xmax = (Convert.ToDouble(soilPlasticLimit.Text)) * m_StaticPileAnalysisDocuments.Conv10;
 
                                     m_StaticPileAnalysisDocuments.pile.point_submod = (Convert.ToDouble(soilPilePoint.Text)) * Convs2;
-                                    // Segments are stored one at a time. A negative value stops
-                                    // the loop partway, so earlier segments have already been
-                                    // written.
+                                    // Segments are stored one at a time. A negative value was
+                                    // refused above, before anything was stored.
                                     for (int i = 0; i < 10; i++)
                                     {
                                         if ((grid[3, i].Value != null) && ((Convert.ToDouble(grid[3, i].Value)) < 0))

@@ -16,8 +16,8 @@ namespace SPA
         /// <summary>
         /// Returns the path segment just before the first "spa" segment, with the path split on
         /// both '\' and '.'. For example "C:\jobs\pier.spa" gives "pier". The match is
-        /// case-sensitive, so "SPA" is not matched. If no segment matches, the last non-empty
-        /// segment is returned.
+        /// case-sensitive, so "SPA" is not matched, and a first segment "spa" has nothing before it
+        /// and is passed over. If no segment matches, the last non-empty segment is returned.
         /// </summary>
         public static string GetFileName(string Strname)
         {
@@ -29,7 +29,7 @@ namespace SPA
                 strOut = lineComment[i];             
                 if (!strOut.Equals(string.Empty))
                 {
-                    if (string.Compare(strOut, "spa", false) == 0)
+                    if (string.Compare(strOut, "spa", false) == 0 && i > 0)
                     {
                         strOut = lineComment[i - 1];
                         break;

@@ -1277,7 +1277,7 @@ static void title(FILE* f, const char* text)
     fprintf(f, "%s\n%s\n%s\n", RULE, text, RULE);
 }
 
-/* The plain-text report. It is pasted into RTF as is, so it never holds braces or backslashes. */
+/* The plain-text report, which the program turns into RTF. */
 static int write_report(Model* m, const Result* res, int nc)
 {
     FILE* f = fopen(m->outfile, "w");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -67,22 +68,33 @@ namespace SPA.Tests
         }
 
         /// <summary>
-        /// The export as the Save ... DXF buttons run it; gives the texts and the curve's lines.
+        /// The export as the Save ... DXF buttons run it; gives the file's lines, none when no file
+        /// was written.
         /// </summary>
-        private static void Export(bool shear, double tipDistance, out List<string> texts, out List<double[]> curve)
+        private static string[] Export(bool shear, bool moment)
         {
-            NewPile(tipDistance);
-            WriteResults(tipDistance == 0 ? 20 : 21);
             string file = Path.Combine(TestFiles.NewFolder(), "plot.dxf");
             StaticPileAnalysisDocuments.PlotShear_DXF = shear;
-            StaticPileAnalysisDocuments.PlotMoment_DXF = !shear;
+            StaticPileAnalysisDocuments.PlotMoment_DXF = moment;
 
             SPAGraphicsST graphics = SPAGraphicsST.DFXInstance(file);
             new solve().pile_plot_DXF(1);
             graphics.m_SPAGraphics.Destructor();
             SPAGraphicsST.InstanceNull();
 
-            string[] lines = File.ReadAllLines(file);
+            return File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+        }
+
+        /// <summary>
+        /// The export of the results for a pile with the tip distance given; gives the texts and
+        /// the curve's lines.
+        /// </summary>
+        private static void Export(bool shear, bool moment, double tipDistance, out List<string> texts, out List<double[]> curve)
+        {
+            NewPile(tipDistance);
+            WriteResults(tipDistance == 0 ? 20 : 21);
+            string[] lines = Export(shear, moment);
+
             Assert.Equal(new[] { "0", "SECTION", "2", "ENTITIES" }, lines.Take(4));
             Assert.Equal(new[] { "0", "ENDSEC", "0", "EOF" }, lines.Skip(lines.Length - 4));
             // Each entity as its group codes and values.
@@ -98,7 +110,7 @@ namespace SPA.Tests
             texts = entities.Where(e => e["0"] == "TEXT").Select(e => e["1"]).ToList();
             // The curve is drawn in colour 1, the grid and frame in 8 and 7.
             curve = entities.Where(e => e["0"] == "LINE" && e["62"] == "1")
-                .Select(e => new[] { "10", "20", "11", "21" }.Select(k => double.Parse(e[k])).ToArray()).ToList();
+                .Select(e => new[] { "10", "20", "11", "21" }.Select(k => double.Parse(e[k], CultureInfo.InvariantCulture)).ToArray()).ToList();
         }
 
         private static void AssertPanel(List<string> texts)
@@ -113,7 +125,7 @@ namespace SPA.Tests
         [Fact]
         public void SaveLoadDeflectionDxf_DrawsTheCurveAndThePeakValues()
         {
-            Export(true, 0, out List<string> texts, out List<double[]> curve);
+            Export(true, false, 0, out List<string> texts, out List<double[]> curve);
 
             AssertPanel(texts);
             Assert.Contains("H LOAD", texts);
@@ -126,7 +138,7 @@ namespace SPA.Tests
         public void SaveMomentDxf_DrawsOneSegmentAShaftBlockDownThePile()
         {
             // A tip distance of 24 in, 2 ft above the ground: 21 shaft blocks.
-            Export(false, 24, out List<string> texts, out List<double[]> curve);
+            Export(false, true, 24, out List<string> texts, out List<double[]> curve);
 
             AssertPanel(texts);
             Assert.Contains(" DEPTH", texts);
@@ -135,6 +147,45 @@ namespace SPA.Tests
             Assert.Equal(750, curve[0][1]);
             Assert.Equal(curve[0][3], curve[1][1]);
             Assert.Equal(curve[5][2], curve[6][0]);
+        }
+
+        [Fact]
+        public void SaveDxf_DrawsBothPlotsInOneDrawing()
+        {
+            Export(true, true, 0, out List<string> texts, out List<double[]> curve);
+
+            Assert.Contains("H LOAD", texts);
+            Assert.Contains(" DEPTH", texts);
+            Assert.Equal(2 + 20, curve.Count);
+            Assert.Equal(new double[] { 220, 90, 780, 750 }, curve[1]);
+        }
+
+        [Fact]
+        public void SaveLoadDeflectionDxf_ReadsTheResultsWithADecimalPointUnderAnyLocale()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = SolveInputTests.DecimalComma();
+            List<string> texts;
+            try
+            {
+                Export(true, false, 0, out texts, out _);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            // The largest deflection, 0.5 in, gives steps of 0.1 in, shown in the user's locale.
+            Assert.Contains("    H DEFL (In x 0,10)", texts);
+        }
+
+        [Fact]
+        public void SaveLoadDeflectionDxf_WritesNoDrawingFromResultsWithoutACombinationCount()
+        {
+            NewPile(0);
+            File.WriteAllText(TestFiles.ProgramFile("spa.tst"), "~P-DELTA SECOND-ORDER\n~COMBINATIONS-DISPLACEMENTS\n");
+
+            Assert.Empty(Export(true, false));
         }
     }
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -60,6 +62,17 @@ namespace SPA.Tests
             return sections;
         }
 
+        /// <summary>
+        /// A locale that writes and reads numbers with a decimal comma.
+        /// </summary>
+        internal static CultureInfo DecimalComma()
+        {
+            CultureInfo culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.NumberFormat.NumberDecimalSeparator = ",";
+            culture.NumberFormat.NumberGroupSeparator = ".";
+            return culture;
+        }
+
         [Fact]
         public void CreateFile_WritesTheLateralModelWithATipNodeAndAFixedHead()
         {
@@ -69,7 +82,18 @@ namespace SPA.Tests
             doc.pile.horz_steps = 5;
             doc.pile.max_horizontal = 20000;
 
-            Dictionary<string, List<string>> spa = CreateFile();
+            // The solver reads a decimal point whatever the machine's locale.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = DecimalComma();
+            Dictionary<string, List<string>> spa;
+            try
+            {
+                spa = CreateFile();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
 
             // The tip node above the shaft, 21 shaft nodes, 21 anchors beside them and 10 below.
             List<string> nodes = spa["~NODE"];
@@ -96,6 +120,25 @@ namespace SPA.Tests
             Assert.Equal(new[] { "0", "4000", "8000", "12000", "16000", "20000" },
                 Enumerable.Range(0, 6).Select(i => loads[5 * i + 4].Split(' ')[0]));
             Assert.Equal(3 * 6, spa["~COMB"].Count);
+            // The top spring, like the one at the point, has half a segment of soil: with the
+            // modulus rising from 0 by 1 a segment, (6 * 1 - 2) / 24 over 24 in and 12 in wide.
+            List<string> props = spa["~PROP"];
+            Assert.Equal("0.00048 24 1E+60 24 1E+60 2 2 0", props[props.IndexOf("Horiz Spring 1") + 2]);
+            Assert.Equal("0.00288 144 1E+60 144 1E+60 2 2 0", props[props.IndexOf("Horiz Spring 2") + 2]);
+        }
+
+        [Fact]
+        public void CreateFile_PassesOnAnErrorWithSpaInClosed()
+        {
+            StaticPileAnalysisDocuments doc = NewPile();
+            doc.pile.tip_distance = 24;
+            // A file whose head fixity was left empty.
+            doc.pile.fixed_top = "";
+
+            Assert.Throws<IndexOutOfRangeException>(() => new CreateInputFile().CreateFile());
+
+            string written = File.ReadAllText(TestFiles.ProgramFile("spa.in"));
+            Assert.EndsWith("~SUPPORT" + Environment.NewLine, written);
         }
 
         [Fact]
