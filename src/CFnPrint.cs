@@ -34,7 +34,16 @@ namespace SPA
 
         public void PrintSubHeaders(string text)
         {
-            fnprint("{\\b\\par " + text + "}");
+            fnprint("{\\b\\par " + Escape(text) + "}");
+        }
+
+        /// <summary>
+        /// Plain text as RTF text: backslashes and braces are RTF's own characters, so they are
+        /// escaped.
+        /// </summary>
+        public static string Escape(string text)
+        {
+            return text.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
         }
 
         /// <summary>

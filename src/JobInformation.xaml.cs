@@ -81,7 +81,7 @@ namespace SPA
         private void IntegerValue(object sender, KeyEventArgs e)
         {
             String value = e.Key.ToString();
-            if (value == "Tab" || value == "Back" || value == "Delete" || value == "Left" || value == "Right")
+            if (Validations.IsEditingKey(e.Key))
             {
                 return;
             }
@@ -118,7 +118,7 @@ namespace SPA
         private void FloatValue(object sender, KeyEventArgs e)
         {
             String value = e.Key.ToString();
-            if (value == "Tab" || value == "Back" || value == "Delete" || value == "Left" || value == "Right")
+            if (Validations.IsEditingKey(e.Key))
             {
                 return;
             }

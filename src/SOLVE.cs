@@ -1543,8 +1543,7 @@ namespace SPA
 
             while (sLine != null)
             {
-                // Backslashes and braces are RTF's own characters, so the report's are escaped.
-                string text = sLine.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
+                string text = CFnPrint.Escape(sLine);
                 if(sLine.Contains("=================="))
                 {
                     // toggle flips on every rule line, and 1 means inside a block.
@@ -1563,7 +1562,7 @@ namespace SPA
                             
                         }
                         string subhd = m_DataReader.ReadLine();
-                        _fnprint.PrintSubHeaders(subhd.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}"));
+                        _fnprint.PrintSubHeaders(subhd);
                         
                     }
                     else

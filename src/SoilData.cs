@@ -233,35 +233,11 @@ namespace SPA
                                     m_StaticPileAnalysisDocuments.pile.xmax = (Convert.ToDouble(soilPlasticLimit.Text)) * m_StaticPileAnalysisDocuments.Conv10;
 
                                     m_StaticPileAnalysisDocuments.pile.point_submod = (Convert.ToDouble(soilPilePoint.Text)) * Convs2;
-                                    // Segments are stored one at a time. A negative value was
+                                    // Segments are stored one at a time; a negative value was
                                     // refused above, before anything was stored.
                                     for (int i = 0; i < 10; i++)
                                     {
-                                        if ((grid[3, i].Value != null) && ((Convert.ToDouble(grid[3, i].Value)) < 0))
-                                        {
-
-                                            ErrorMessage error = new ErrorMessage("Value must be positive.");
-                                            error.Owner = System.Windows.Application.Current.MainWindow;
-                                            error.Title = "Error";
-                                            error.ShowDialog();
-                                            grid[3, i].Selected = true;
-                                            return;
-
-                                        }
                                         m_StaticPileAnalysisDocuments.pile.shear_transfer[i] = (Convert.ToDouble(grid[3, i].Value)) * Convs;
-                                      
-
-                                        if ((grid[4, i].Value != null) && ((Convert.ToDouble(grid[4, i].Value)) < 0))
-                                        {
-
-                                            ErrorMessage error = new ErrorMessage("Value must be positive.");
-                                            error.Owner = System.Windows.Application.Current.MainWindow;
-                                            error.Title = "Error";
-                                            error.ShowDialog();
-                                            grid[4, i].Selected = true;
-                                            return;
-
-                                        }
                                         m_StaticPileAnalysisDocuments.pile.slip[i] = (Convert.ToDouble(grid[4, i].Value)) * m_StaticPileAnalysisDocuments.Conv10;
                                     }
                                     // The displayed text is compared as strings with each value's

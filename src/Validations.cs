@@ -170,7 +170,10 @@ namespace SPA
             }
         }
 
-        private static bool IsEditingKey(Key key)
+        /// <summary>
+        /// The keys that move the caret or edit the text, which every key filter lets through.
+        /// </summary>
+        public static bool IsEditingKey(Key key)
         {
             return key == Key.Tab || key == Key.Back || key == Key.Delete || key == Key.Left || key == Key.Right
                 || key == Key.Home || key == Key.End || key == Key.Return || key == Key.Escape;

@@ -163,17 +163,8 @@ namespace SPA.Tests
         [Fact]
         public void SaveLoadDeflectionDxf_ReadsTheResultsWithADecimalPointUnderAnyLocale()
         {
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = SolveInputTests.DecimalComma();
-            List<string> texts;
-            try
-            {
-                Export(true, false, 0, out texts, out _);
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
+            List<string> texts = null;
+            TestFiles.WithDecimalComma(() => Export(true, false, 0, out texts, out _));
 
             // The largest deflection, 0.5 in, gives steps of 0.1 in, shown in the user's locale.
             Assert.Contains("    H DEFL (In x 0,10)", texts);

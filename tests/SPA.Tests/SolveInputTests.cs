@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -62,17 +61,6 @@ namespace SPA.Tests
             return sections;
         }
 
-        /// <summary>
-        /// A locale that writes and reads numbers with a decimal comma.
-        /// </summary>
-        internal static CultureInfo DecimalComma()
-        {
-            CultureInfo culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
-            culture.NumberFormat.NumberDecimalSeparator = ",";
-            culture.NumberFormat.NumberGroupSeparator = ".";
-            return culture;
-        }
-
         [Fact]
         public void CreateFile_WritesTheLateralModelWithATipNodeAndAFixedHead()
         {
@@ -83,17 +71,8 @@ namespace SPA.Tests
             doc.pile.max_horizontal = 20000;
 
             // The solver reads a decimal point whatever the machine's locale.
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = DecimalComma();
-            Dictionary<string, List<string>> spa;
-            try
-            {
-                spa = CreateFile();
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
+            Dictionary<string, List<string>> spa = null;
+            TestFiles.WithDecimalComma(() => spa = CreateFile());
 
             // The tip node above the shaft, 21 shaft nodes, 21 anchors beside them and 10 below.
             List<string> nodes = spa["~NODE"];

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -36,6 +37,26 @@ namespace SPA.Tests
             string folder = Path.GetDirectoryName(typeof(StaticPileAnalysisDocuments).Assembly.GetName().CodeBase);
 #pragma warning restore SYSLIB0044
             return folder.Substring(6, folder.Length - 6) + "\\" + name;
+        }
+
+        /// <summary>
+        /// Runs the action under a locale that writes and reads numbers with a decimal comma.
+        /// </summary>
+        public static void WithDecimalComma(Action action)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         public static string NewFolder()
