@@ -365,20 +365,20 @@ namespace SPA
 
                 // The first element starts at node 1 when the tip node exists and at node 2
                 // otherwise. The shaft then has 21 or 20 beam elements ending at node 22.
-                int numTporUnderG;
+                int startnode;
                 if (Convert.ToBoolean(m_StaticPileAnalysisDocuments.pile.tip_distance))
-                    numTporUnderG = 1;
+                    startnode = 1;
                 else
-                    numTporUnderG = 2;
+                    startnode = 2;
 
-                // The element count is 22 - numTporUnderG, so the last element always ends at node
+                // The element count is 22 - startnode, so the last element always ends at node
                 // 22. For example, with a tip node, 21 elements run 1-2 through 21-22.
-                for (int i = 0; i < (22 - numTporUnderG); i++)   //Elements for first pile group
+                for (int i = 0; i < (22 - startnode); i++)   //Elements for first pile group
                 {
                     elem.active = 1;
                     elem.group = 1;
-                    elem.grp.group1.nodes[0] = numTporUnderG + i;
-                    elem.grp.group1.nodes[1] = numTporUnderG + 1 + i;
+                    elem.grp.group1.nodes[0] = startnode + i;
+                    elem.grp.group1.nodes[1] = startnode + 1 + i;
                     elem.prop_id = 1;
                     elem.mat_id = 1;
                     sw.WriteLine(i + 1 + " " + elem.group + " " + elem.grp.group1.nodes[0] + " " + elem.grp.group1.nodes[1] + " " + elem.mat_id + " " + elem.prop_id);
@@ -401,7 +401,7 @@ namespace SPA
                     elem.grp.group1_9.nodes[1] = 23 + i;
                     elem.prop_id = 2 + i;
                     elem.mat_id = 2;
-                    sw.WriteLine(i + 23 - numTporUnderG + " " + elem.group + " " + elem.grp.group1_9.nodes[0] + " " + elem.grp.group1_9.nodes[1] + " " + elem.mat_id + " " + elem.prop_id);
+                    sw.WriteLine(i + 23 - startnode + " " + elem.group + " " + elem.grp.group1_9.nodes[0] + " " + elem.grp.group1_9.nodes[1] + " " + elem.mat_id + " " + elem.prop_id);
                     elem.active = 0;
                     elem.group = 0;
                     elem.grp.group1.nodes[0] = 0;
@@ -420,7 +420,7 @@ namespace SPA
                     elem.grp.group1_9.nodes[1] = 44 + i;
                     elem.prop_id = 23 + i;
                     elem.mat_id = 2;
-                    sw.WriteLine(i + 44 - numTporUnderG + " " + elem.group + " " + elem.grp.group1_9.nodes[0] + " " + elem.grp.group1_9.nodes[1] + " " + elem.mat_id + " " + elem.prop_id);
+                    sw.WriteLine(i + 44 - startnode + " " + elem.group + " " + elem.grp.group1_9.nodes[0] + " " + elem.grp.group1_9.nodes[1] + " " + elem.mat_id + " " + elem.prop_id);
                     elem.active = 0;
                     elem.group = 0;
                     elem.grp.group1.nodes[0] = 0;
@@ -569,7 +569,7 @@ namespace SPA
                 loads.descr = String.Format("{0}", "Pile Loads");
                 // Loads always go on the top node of the shaft: node 1 with a tip node, otherwise
                 // node 2.
-                loads.list = String.Format("{0:d}", numTporUnderG);
+                loads.list = String.Format("{0:d}", startnode);
 
                 if (m_StaticPileAnalysisDocuments.pile.analysis_type == 0)
                 {

@@ -52,7 +52,7 @@ namespace SPA
                 if (accessCount > 17) break;
                 // The codes map to abbreviations, and an unknown code is written as an empty
                 // string.
-                WriteValue(InputDataHeader.strInputUnits[i], GetUnitStringLength(m_StaticPileAnalysisDocuments.Com.units[accessCount]));
+                WriteValue(InputDataHeader.strInputUnits[i], GetUnitAbbreviation(m_StaticPileAnalysisDocuments.Com.units[accessCount]));
                 i++;
             }
             
@@ -101,7 +101,7 @@ namespace SPA
         /// Codes 16 and 17 repeat the abbreviations of 5 and 8, so the text alone cannot tell those
         /// units apart.
         /// </summary>
-        string GetUnitStringLength(short value)
+        string GetUnitAbbreviation(short value)
         {
             switch (value)
             {

@@ -68,7 +68,7 @@ namespace SPA
                 {
                     StaticPileAnalysisDocuments.PlotShear = false;
                     StaticPileAnalysisDocuments.PlotMoment = false;
-                    StaticPileAnalysisDocuments.sloved = false;
+                    StaticPileAnalysisDocuments.solved = false;
                     StaticPileAnalysisDocuments.bmpFlag = false;
                     StaticPileAnalysisDocuments.LoadbmpFlag = true;
                     m_StaticPileAnalysisDocuments.objforpanelpaint.Refresh();
@@ -141,7 +141,7 @@ namespace SPA
                 // New loads make the earlier solution stale, so the solved and plot flags are
                 // cleared and the data is marked edited.
                 StaticPileAnalysisDocuments.checkedit = true;
-                StaticPileAnalysisDocuments.sloved = false;
+                StaticPileAnalysisDocuments.solved = false;
                 StaticPileAnalysisDocuments.PlotShear = false;
                 StaticPileAnalysisDocuments.PlotMoment = false;
             }

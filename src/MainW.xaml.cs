@@ -165,8 +165,8 @@ namespace SPA
                     StaticPileAnalysisDocuments.refDockPanel2.Height = (int)(Application.Current.MainWindow.ActualHeight - 100.0);
                     StaticPileAnalysisDocuments.refDockPanel2.Width = (int)(Application.Current.MainWindow.ActualWidth - 180.0);
 
-                    StaticPileAnalysisDocuments.refMianPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - 200.0);
-                    StaticPileAnalysisDocuments.refMianPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 100.0);
+                    StaticPileAnalysisDocuments.refMainPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - 200.0);
+                    StaticPileAnalysisDocuments.refMainPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 100.0);
                     SPAGraphicsST obj1;
                     obj1 = SPAGraphicsST.Instance;
 
@@ -174,7 +174,7 @@ namespace SPA
                     // The DirectX device is released and rebuilt on the panel handle, since it is
                     // bound to the old panel size.
                     obj1.m_SPAGraphics.ReleaseGraphics();
-                    obj1.m_SPAGraphics.InitGraphics(StaticPileAnalysisDocuments.refMianPanel.Handle);
+                    obj1.m_SPAGraphics.InitGraphics(StaticPileAnalysisDocuments.refMainPanel.Handle);
                 }
 
         }

@@ -140,7 +140,7 @@ namespace SPA
                 // are cleared and the edit flag is set.
                 StaticPileAnalysisDocuments.PlotShear=false;
                 StaticPileAnalysisDocuments.PlotMoment = false;
-                StaticPileAnalysisDocuments.sloved = false;
+                StaticPileAnalysisDocuments.solved = false;
             }
             catch (Exception)
             {

@@ -35,7 +35,7 @@ namespace SPA
         /// <summary>
         /// Makes a DXF writer to fileName the current graphics object.
         /// </summary>
-        public static SPAGraphicsST DFXInstance(string fileName)
+        public static SPAGraphicsST DXFInstance(string fileName)
         {
             m_SPAGraphicsST = new SPAGraphicsST(new DXFGraphics(fileName));
             return m_SPAGraphicsST;

@@ -30,7 +30,7 @@ namespace SPA
         System.Windows.Forms.Panel PrintingPanel;
         PrintDocument printDoc;
         int PlotshearMoment = -1;
-        solve Slove_obj;
+        solve Solve_obj;
         private ProgressReport dlg;
 
 
@@ -77,9 +77,9 @@ namespace SPA
             printDoc = new PrintDocument();
             // The panel starts at 200 by 200 until WindowsFormsHost_Loaded resizes it to the
             // window.
-            StaticPileAnalysisDocuments.refMianPanel = DrawingPanel;
-            StaticPileAnalysisDocuments.refMianPanel.Height = 200;
-            StaticPileAnalysisDocuments.refMianPanel.Width = 200;
+            StaticPileAnalysisDocuments.refMainPanel = DrawingPanel;
+            StaticPileAnalysisDocuments.refMainPanel.Height = 200;
+            StaticPileAnalysisDocuments.refMainPanel.Width = 200;
 
         }
 
@@ -199,9 +199,9 @@ namespace SPA
 
                         // Opening a file clears the solved flag, so plotting and DXF export are
                         // refused until Solve runs again.
-                        StaticPileAnalysisDocuments.sloved = false;
+                        StaticPileAnalysisDocuments.solved = false;
                         StaticPileAnalysisDocuments.WndHostLoaded = true;
-                        StaticPileAnalysisDocuments.refMianPanel = Graphicspanel;
+                        StaticPileAnalysisDocuments.refMainPanel = Graphicspanel;
                         StaticPileAnalysisDocuments.refDockPanel2 = dockPanel2;
                         StaticPileAnalysisDocuments.checkedit = false;
 
@@ -234,9 +234,9 @@ namespace SPA
                         strFileName = strDefaultFilepath + "Default" + ".spa";
                         System.Windows.Application.Current.MainWindow.Title ="Default.spa";
                         m_StaticPileAnalysisDocuments.ProjectName = "Default";                 
-                        StaticPileAnalysisDocuments.sloved = false;
+                        StaticPileAnalysisDocuments.solved = false;
                         StaticPileAnalysisDocuments.WndHostLoaded = true;
-                        StaticPileAnalysisDocuments.refMianPanel = Graphicspanel;
+                        StaticPileAnalysisDocuments.refMainPanel = Graphicspanel;
                         StaticPileAnalysisDocuments.refDockPanel2 = dockPanel2;
                         StaticPileAnalysisDocuments.checkedit = false;
                         StaticPileAnalysisDocuments.PlotShear = false;
@@ -483,11 +483,11 @@ namespace SPA
                 _SPAGraphics.m_SPAGraphics.ReleaseGraphics();
                 _SPAGraphics.m_SPAGraphics.InitGraphics(this.PrintingPanel.Handle);
                 _SPAGraphics.m_SPAGraphics.BeginDraw();
-                if (Slove_obj == null)
+                if (Solve_obj == null)
                 {
-                    Slove_obj = new solve();
+                    Solve_obj = new solve();
                 }
-                Slove_obj.pile_plot(1);
+                Solve_obj.pile_plot(1);
                 _SPAGraphics.m_SPAGraphics.EndDraw();
                 surf = null;
                 grStream = null;
@@ -509,11 +509,11 @@ namespace SPA
                 _SPAGraphics.m_SPAGraphics.ReleaseGraphics();
                 _SPAGraphics.m_SPAGraphics.InitGraphics(this.DrawingPanel.Handle);
                 _SPAGraphics.m_SPAGraphics.BeginDraw();
-                if (Slove_obj == null)
+                if (Solve_obj == null)
                 {
-                    Slove_obj = new solve();
+                    Solve_obj = new solve();
                 }
-                Slove_obj.pile_plot(1);
+                Solve_obj.pile_plot(1);
                 _SPAGraphics.m_SPAGraphics.EndDraw();
 
                 StartPrint();
@@ -751,11 +751,11 @@ namespace SPA
                 Thread wait_thread = new Thread(wait);
                 wait_thread.Start();
 
-                bool sloved = create.CreateOutputFile();
-                StaticPileAnalysisDocuments.sloved = sloved;
-                // WndHostLoaded ends up true whatever the solve result was; only sloved carries
+                bool solved = create.CreateOutputFile();
+                StaticPileAnalysisDocuments.solved = solved;
+                // WndHostLoaded ends up true whatever the solve result was; only solved carries
                 // the outcome.
-                StaticPileAnalysisDocuments.WndHostLoaded = sloved;
+                StaticPileAnalysisDocuments.WndHostLoaded = solved;
                 StaticPileAnalysisDocuments.WndHostLoaded = true;
 
                 solve Solve_data = new solve();
@@ -787,7 +787,7 @@ namespace SPA
         {
             // Plotting needs a completed solve. Only the flags are set here, and the drawing
             // happens in Graphicspanel_Paint.
-            if (StaticPileAnalysisDocuments.sloved == false)
+            if (StaticPileAnalysisDocuments.solved == false)
             {
                 ErrorMessage error = new ErrorMessage("Can't plot graphics - Solve the application and try again.");
                 error.Owner = Application.Current.MainWindow;
@@ -815,7 +815,7 @@ namespace SPA
         private void PlotMoment_Click(object sender, RoutedEventArgs e)
         {
             
-            if (StaticPileAnalysisDocuments.sloved == false)
+            if (StaticPileAnalysisDocuments.solved == false)
             {
                 ErrorMessage error = new ErrorMessage("Can't plot graphics - Solve the application and try again.");
                 error.Owner = Application.Current.MainWindow;
@@ -849,7 +849,7 @@ namespace SPA
 
         private void SaveLoadDeflectionDXF_Click(object sender, RoutedEventArgs e)
         {
-            if (StaticPileAnalysisDocuments.sloved == false)
+            if (StaticPileAnalysisDocuments.solved == false)
             {
                 ErrorMessage error = new ErrorMessage("There is no ploted graphics - Plot Load Deflection or Moment and try again.");
                 error.Owner = Application.Current.MainWindow;
@@ -883,14 +883,14 @@ namespace SPA
             strFileName = saveFiledlg.FileName;
             StaticPileAnalysisDocuments.checkedit = false;
 
-            // The screen device is destroyed and the singleton cleared so that DFXInstance can
+            // The screen device is destroyed and the singleton cleared so that DXFInstance can
             // build a graphics object that writes to the chosen DXF file instead of the panel.
             _SPAGraphics.m_SPAGraphics.ReleaseGraphics();
             _SPAGraphics.m_SPAGraphics.Destructor();
             SPAGraphicsST.InstanceNull();
-            _SPAGraphics = SPAGraphicsST.DFXInstance(strFileName);
-            if (Slove_obj == null) Slove_obj = new solve();
-            Slove_obj.pile_plot_DXF(1);
+            _SPAGraphics = SPAGraphicsST.DXFInstance(strFileName);
+            if (Solve_obj == null) Solve_obj = new solve();
+            Solve_obj.pile_plot_DXF(1);
 
             // The DXF graphics object is torn down and the singleton cleared, so the next
             // SPAGraphicsST.Instance returns a screen renderer again.
@@ -905,11 +905,11 @@ namespace SPA
             _SPAGraphics = SPAGraphicsST.Instance;
             _SPAGraphics.m_SPAGraphics.InitGraphics(this.DrawingPanel.Handle);
             _SPAGraphics.m_SPAGraphics.BeginDraw();
-        if (Slove_obj == null)
+        if (Solve_obj == null)
         {
-            Slove_obj = new solve();
+            Solve_obj = new solve();
         }
-        Slove_obj.pile_plot(1);
+        Solve_obj.pile_plot(1);
         _SPAGraphics.m_SPAGraphics.EndDraw();
             }
         }
@@ -921,7 +921,7 @@ namespace SPA
         private void SaveMomentDXF_Click(object sender, RoutedEventArgs e)
         {
             
-            if (StaticPileAnalysisDocuments.sloved == false)
+            if (StaticPileAnalysisDocuments.solved == false)
             {
                 ErrorMessage error = new ErrorMessage("There is no ploted graphics - Plot Load Deflection or Moment and try again.");
                 error.Owner = Application.Current.MainWindow;
@@ -954,9 +954,9 @@ namespace SPA
             _SPAGraphics.m_SPAGraphics.ReleaseGraphics();
             _SPAGraphics.m_SPAGraphics.Destructor();
             SPAGraphicsST.InstanceNull();
-            _SPAGraphics = SPAGraphicsST.DFXInstance(strFileName);
-            if (Slove_obj == null) Slove_obj = new solve();
-            Slove_obj.pile_plot_DXF(1);
+            _SPAGraphics = SPAGraphicsST.DXFInstance(strFileName);
+            if (Solve_obj == null) Solve_obj = new solve();
+            Solve_obj.pile_plot_DXF(1);
 
              
             // This tear-down and the rebuild below follow the same order as the load deflection
@@ -970,11 +970,11 @@ namespace SPA
             _SPAGraphics = SPAGraphicsST.Instance;
             _SPAGraphics.m_SPAGraphics.InitGraphics(this.DrawingPanel.Handle);
             _SPAGraphics.m_SPAGraphics.BeginDraw();
-        if (Slove_obj == null)
+        if (Solve_obj == null)
         {
-            Slove_obj = new solve();
+            Solve_obj = new solve();
         }
-        Slove_obj.pile_plot(1);
+        Solve_obj.pile_plot(1);
         _SPAGraphics.m_SPAGraphics.EndDraw();
 
             }
@@ -992,7 +992,7 @@ namespace SPA
         private void SaveDXF_Click(object sender, RoutedEventArgs e)
         {
 
-            if (StaticPileAnalysisDocuments.sloved == false)
+            if (StaticPileAnalysisDocuments.solved == false)
             {
                 ErrorMessage error = new ErrorMessage("There is no ploted graphics - Plot Load Deflection or Moment and try again.");
                 error.Owner = Application.Current.MainWindow;
@@ -1018,19 +1018,19 @@ namespace SPA
             }
             // Unlike the two export buttons, this handler creates the DXF instance without first
             // releasing the screen device, and it closes it with clswk instead of Destructor.
-            _SPAGraphics = SPAGraphicsST.DFXInstance(strFileName);
-            if (Slove_obj == null) Slove_obj = new solve();
-            Slove_obj.pile_plot_DXF(1);
+            _SPAGraphics = SPAGraphicsST.DXFInstance(strFileName);
+            if (Solve_obj == null) Solve_obj = new solve();
+            Solve_obj.pile_plot_DXF(1);
             _SPAGraphics.m_SPAGraphics.clswk();
             SPAGraphicsST.InstanceNull();
             _SPAGraphics = SPAGraphicsST.Instance;
             _SPAGraphics.m_SPAGraphics.InitGraphics(this.DrawingPanel.Handle);
             _SPAGraphics.m_SPAGraphics.BeginDraw();
-            if (Slove_obj == null)
+            if (Solve_obj == null)
             {
-                Slove_obj = new solve();
+                Solve_obj = new solve();
             }
-            Slove_obj.pile_plot(1);
+            Solve_obj.pile_plot(1);
             _SPAGraphics.m_SPAGraphics.EndDraw();
         }
         #endregion
@@ -1055,18 +1055,18 @@ namespace SPA
                     this.DrawingPanel.BackgroundImage = null;
                 }
                 _SPAGraphics.m_SPAGraphics.BeginDraw();
-                if (Slove_obj == null)
+                if (Solve_obj == null)
                 {
-                    Slove_obj = new solve();
+                    Solve_obj = new solve();
                 }
-                Slove_obj.pile_plot(1);
+                Solve_obj.pile_plot(1);
                 _SPAGraphics.m_SPAGraphics.EndDraw();
             }
 
             else
             {
-                int Height = Convert.ToInt32(StaticPileAnalysisDocuments.refMianPanel.Height);
-                int Width = Convert.ToInt32(StaticPileAnalysisDocuments.refMianPanel.Width);
+                int Height = Convert.ToInt32(StaticPileAnalysisDocuments.refMainPanel.Height);
+                int Width = Convert.ToInt32(StaticPileAnalysisDocuments.refMainPanel.Width);
                 System.Drawing.Rectangle mainpanel = new System.Drawing.Rectangle();
 
                 // The bitmap is drawn in the largest square that fits the panel, centred along the
@@ -1113,11 +1113,11 @@ namespace SPA
             // been laid out and ActualHeight is non-zero.
             dockPanel2.Height = (int)(Application.Current.MainWindow.ActualHeight - 100);
             dockPanel2.Width = (int)(Application.Current.MainWindow.ActualWidth - 180);
-            System.Drawing.Graphics gg = this.DrawingPanel.CreateGraphics();
-            System.Drawing.SolidBrush aa = new System.Drawing.SolidBrush(System.Drawing.Color.Pink);
-            gg.FillRectangle(aa, 0, 0, 500, 500);
-            aa.Dispose();
-            gg.Dispose();
+            System.Drawing.Graphics graphics = this.DrawingPanel.CreateGraphics();
+            System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.Pink);
+            graphics.FillRectangle(brush, 0, 0, 500, 500);
+            brush.Dispose();
+            graphics.Dispose();
         }
         private void WindowsFormsHost_Loaded(object sender, RoutedEventArgs e)
         {
@@ -1135,7 +1135,7 @@ namespace SPA
             m_StaticPileAnalysisDocuments = StaticPileAnalysisDocuments.Instance;
             System.Windows.Application.Current.MainWindow.Title = "Default.spa";
             StaticPileAnalysisDocuments.refDockPanel2 = dockPanel2;
-            StaticPileAnalysisDocuments.refMianPanel = DrawingPanel;
+            StaticPileAnalysisDocuments.refMainPanel = DrawingPanel;
             // The panel references and WndHostLoaded are published to the shared document object
             // so that other windows can refresh this panel.
             StaticPileAnalysisDocuments.WndHostLoaded = true;

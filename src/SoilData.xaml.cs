@@ -104,7 +104,7 @@ namespace SPA
                 {
                     StaticPileAnalysisDocuments.PlotShear = false;
                     StaticPileAnalysisDocuments.PlotMoment = false;
-                    StaticPileAnalysisDocuments.sloved = false;
+                    StaticPileAnalysisDocuments.solved = false;
                     StaticPileAnalysisDocuments.bmpFlag = true;
                     m_StaticPileAnalysisDocuments.objforpanelpaint.Refresh();
                 }                
@@ -262,7 +262,7 @@ namespace SPA
                                     StaticPileAnalysisDocuments.checkedit = true;
                                     StaticPileAnalysisDocuments.PlotShear = false;
                                     StaticPileAnalysisDocuments.PlotMoment = false;
-                                    StaticPileAnalysisDocuments.sloved = false;
+                                    StaticPileAnalysisDocuments.solved = false;
                                 }
                             }
                         }

@@ -19,13 +19,13 @@ namespace SPA
         private string m_strProjectName = "defaults";
         public System.Windows.Forms.Panel objforpanelpaint;
         public static DockPanel refDockPanel2;
-        public static System.Windows.Forms.Panel refMianPanel;
+        public static System.Windows.Forms.Panel refMainPanel;
         public static bool PlotMoment;
         public static bool PlotShear;
         public static bool PlotMoment_DXF;
         public static bool PlotShear_DXF;
         public static bool WndHostLoaded;
-        public static bool sloved;
+        public static bool solved;
         public static bool checkedit;
         public static bool bmpFlag = false;
         public static bool LoadbmpFlag = false;
@@ -441,7 +441,7 @@ namespace SPA
             defaultfilePath += "Default.spa";
             PlotMoment = false;
             PlotShear = false;
-            sloved = false;
+            solved = false;
             PlotMoment_DXF = false;
             PlotShear_DXF = false;
             WndHostLoaded = false; 

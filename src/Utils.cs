@@ -52,16 +52,16 @@ namespace SPA
         }
         public static void DeleteTempFile()
         {
-            string FIlePath = System.IO.Path.GetDirectoryName(
+            string filePath = System.IO.Path.GetDirectoryName(
                               System.Reflection.Assembly.GetExecutingAssembly().
                               GetName().CodeBase);
             // The CodeBase directory starts with "file:\", so the first 6 characters are stripped.
             // "file:\C:\SPA" becomes "C:\SPA".
-            FIlePath = FIlePath.Substring(6, FIlePath.Length - 6);
+            filePath = filePath.Substring(6, filePath.Length - 6);
             try
             {
                 //Extracting the file directories in the current exe file
-                foreach (string files in System.IO.Directory.GetFiles(FIlePath))
+                foreach (string files in System.IO.Directory.GetFiles(filePath))
                 {
                     // Every .DAT file in the exe folder is deleted, not only files this run
                     // created.
@@ -75,7 +75,7 @@ namespace SPA
                 // files after the failing one are left in place.
                 File.Delete(StaticPileAnalysisDocuments.deleteT1 + @"\t1.cmd");
                 File.Delete(StaticPileAnalysisDocuments.temporaryfilepath + @"\t1.cmd");
-                File.Delete(FIlePath + @"\t1.cmd");
+                File.Delete(filePath + @"\t1.cmd");
             }
             catch
             {

@@ -77,7 +77,7 @@ namespace SPA.Tests
             StaticPileAnalysisDocuments.PlotShear_DXF = shear;
             StaticPileAnalysisDocuments.PlotMoment_DXF = moment;
 
-            SPAGraphicsST graphics = SPAGraphicsST.DFXInstance(file);
+            SPAGraphicsST graphics = SPAGraphicsST.DXFInstance(file);
             new solve().pile_plot_DXF(1);
             graphics.m_SPAGraphics.Destructor();
             SPAGraphicsST.InstanceNull();
