@@ -74,7 +74,7 @@ namespace SPA
                 // The pile is cut into 20 equal segments, giving 21 shaft nodes. For example, a
                 // length of 40 gives a step of 2. A zero length makes the step zero, and the As/Bs
                 // profile below then divides zero by zero.
-                double dzscall = ((double)m_StaticPileAnalysisDocuments.pile.pile_length / 20);
+                double dzscall = (m_StaticPileAnalysisDocuments.pile.pile_length / 20);
 
                 #region units
                 sw.WriteLine("#header");
@@ -496,7 +496,7 @@ namespace SPA
 
                 for (int i = 0; i < 21; i++)
                 {
-                    sw.WriteLine((i + 2) + " " + (int)prop.group);
+                    sw.WriteLine((i + 2) + " " + prop.group);
                     prop.desg = String.Format("{0}{1:d}", "Horiz Spring ", i + 1);
                     sw.WriteLine(prop.desg);
                     sw.WriteLine("Dummy");
@@ -525,7 +525,7 @@ namespace SPA
 
                 for (int i = 0; i < 10; i++)
                 {
-                    sw.WriteLine((i + 23) + " " + (int)prop.group);
+                    sw.WriteLine((i + 23) + " " + prop.group);
                     prop.desg = String.Format("{0}{1:d}", "Vert Spring ", i + 1);
                     sw.WriteLine(prop.desg);
                     sw.WriteLine("Dummy");

@@ -377,7 +377,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.As = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.As = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.SOILDATA, "No of Piles");
@@ -387,7 +387,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.Bs = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.Bs = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.SOILDATA, "No of Piles");
@@ -397,7 +397,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.Expo = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.Expo = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.SOILDATA, "No of Piles");
@@ -407,7 +407,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.xmax = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.xmax = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.SOILDATA, "No of Piles");
@@ -417,7 +417,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.point_submod = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.point_submod = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.SOILDATA, "No of Piles");
@@ -432,7 +432,7 @@ namespace SPA
                 {
                     if (Double.TryParse(Value, out dblvalue))
                     {
-                        m_StaticPileAnalysisDocuments.pile.shear_transfer[K] = Convert.ToDouble(dblvalue);
+                        m_StaticPileAnalysisDocuments.pile.shear_transfer[K] = dblvalue;
                         K = K + 1;
                         return true;
                     }
@@ -446,7 +446,7 @@ namespace SPA
                 {
                     if (Double.TryParse(Value, out dblvalue))
                     {
-                        m_StaticPileAnalysisDocuments.pile.slip[L] = Convert.ToDouble(dblvalue);
+                        m_StaticPileAnalysisDocuments.pile.slip[L] = dblvalue;
                         L = L + 1;
                         return true;
                     }
@@ -480,12 +480,12 @@ namespace SPA
             }
             if (string.Compare(type, InputDataHeader.GetJobInformationData(JobInformationENUM.JobDiscription), true) == 0)
             {
-                m_StaticPileAnalysisDocuments.pile.jobdiscription = Convert.ToString(Value);
+                m_StaticPileAnalysisDocuments.pile.jobdiscription = Value;
                 return true;
             }
             if (string.Compare(type, InputDataHeader.GetJobInformationData(JobInformationENUM.DesignedBy), true) == 0)
             {
-                m_StaticPileAnalysisDocuments.pile.designedBy = Convert.ToString(Value);
+                m_StaticPileAnalysisDocuments.pile.designedBy = Value;
                 return true;
             }
             return false;
@@ -584,14 +584,14 @@ namespace SPA
             if (string.Compare(type, InputDataHeader.GetPILEDATAData(PILEDATA.FIXEDATTOP), true) == 0)
             {
                 // The fixed-end flags are stored as the raw text, with no check.
-                m_StaticPileAnalysisDocuments.pile.fixed_top = Convert.ToString(Value);
+                m_StaticPileAnalysisDocuments.pile.fixed_top = Value;
                 return true;
             }
             if (string.Compare(type, InputDataHeader.GetPILEDATAData(PILEDATA.PILELENGTH), true) == 0)
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.pile_length = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.pile_length = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -601,7 +601,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.pile_width = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.pile_width = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -611,7 +611,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.pile_perimeter = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.pile_perimeter = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -621,7 +621,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.pile_area = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.pile_area = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -631,7 +631,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.area_point = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.area_point = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -641,7 +641,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.tip_distance = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.tip_distance = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -649,14 +649,14 @@ namespace SPA
             }
             if (string.Compare(type, InputDataHeader.GetPILEDATAData(PILEDATA.FIXEDATBOTTOM), true) == 0)
             {
-                m_StaticPileAnalysisDocuments.pile.fixed_bot = Convert.ToString(Value);
+                m_StaticPileAnalysisDocuments.pile.fixed_bot = Value;
                 return true;
             }
             if (string.Compare(type, InputDataHeader.GetPILEDATAData(PILEDATA.MODULUCE), true) == 0)
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.pile_emod = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.pile_emod = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -666,7 +666,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.pile_ix = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.pile_ix = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -686,7 +686,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.max_horizontal = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.max_horizontal = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -696,7 +696,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.vert_load = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.vert_load = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -706,7 +706,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.moment_at_top = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.moment_at_top = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -726,7 +726,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.max_vertical = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.max_vertical = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");
@@ -736,7 +736,7 @@ namespace SPA
             {
                 if (Double.TryParse(Value, out dblvalue))
                 {
-                    m_StaticPileAnalysisDocuments.pile.horz_load = Convert.ToDouble(dblvalue);
+                    m_StaticPileAnalysisDocuments.pile.horz_load = dblvalue;
                     return true;
                 }
                 error = new Error(InputDataGroup.PILEDATA, "Analysis Type");

@@ -60,12 +60,10 @@ namespace SPA
             try
             {
                 m_StaticPileAnalysisDocuments = StaticPileAnalysisDocuments.Instance; 
-                // Convert.ToString turns a null field into an empty string, so the box never shows
-                // null.
-                job_id.Text = Convert.ToString(m_StaticPileAnalysisDocuments.pile.jobID);
-                pile_id.Text = Convert.ToString(m_StaticPileAnalysisDocuments.pile.pileID);
-                jobDiscription.Text = Convert.ToString(m_StaticPileAnalysisDocuments.pile.jobdiscription);
-                designedBy.Text = Convert.ToString(m_StaticPileAnalysisDocuments.pile.designedBy);
+                job_id.Text = m_StaticPileAnalysisDocuments.pile.jobID;
+                pile_id.Text = m_StaticPileAnalysisDocuments.pile.pileID;
+                jobDiscription.Text = m_StaticPileAnalysisDocuments.pile.jobdiscription;
+                designedBy.Text = m_StaticPileAnalysisDocuments.pile.designedBy;
                 job_id.Focus();
             }
             catch (Exception)
@@ -201,22 +199,22 @@ namespace SPA
         /// </summary>
         private void job_id_LostFocus(object sender, RoutedEventArgs e)
         {
-            StaticPileAnalysisDocuments.checkedit = Validations.focusCalled(sender as TextBox, Convert.ToString(m_StaticPileAnalysisDocuments.pile.jobID));
+            StaticPileAnalysisDocuments.checkedit = Validations.focusCalled(sender as TextBox, m_StaticPileAnalysisDocuments.pile.jobID);
         }
 
         private void pile_id_LostFocus(object sender, RoutedEventArgs e)
         {
-            StaticPileAnalysisDocuments.checkedit = Validations.focusCalled(sender as TextBox, Convert.ToString(m_StaticPileAnalysisDocuments.pile.pileID));
+            StaticPileAnalysisDocuments.checkedit = Validations.focusCalled(sender as TextBox, m_StaticPileAnalysisDocuments.pile.pileID);
         }
 
         private void jobDiscription_LostFocus(object sender, RoutedEventArgs e)
         {
-            StaticPileAnalysisDocuments.checkedit = Validations.focusCalled(sender as TextBox, Convert.ToString(m_StaticPileAnalysisDocuments.pile.jobdiscription));
+            StaticPileAnalysisDocuments.checkedit = Validations.focusCalled(sender as TextBox, m_StaticPileAnalysisDocuments.pile.jobdiscription);
         }
 
         private void designedBy_LostFocus(object sender, RoutedEventArgs e)
         {
-            StaticPileAnalysisDocuments.checkedit = Validations.focusCalled(sender as TextBox, Convert.ToString(m_StaticPileAnalysisDocuments.pile.designedBy));
+            StaticPileAnalysisDocuments.checkedit = Validations.focusCalled(sender as TextBox, m_StaticPileAnalysisDocuments.pile.designedBy);
         }
         /// <summary>
         /// Selects all text on focus so typing replaces the value.

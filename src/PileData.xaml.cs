@@ -66,10 +66,10 @@ namespace SPA
 
                     
 
-                    int unit_index=System.Convert.ToInt32(analysistype.SelectedIndex);
+                    int analysis_type=analysistype.SelectedIndex;
                     // Both branches apply the same length range, so the analysis type does not
                     // change this check at present.
-                    if(unit_index==0)
+                    if(analysis_type==0)
                     {
                         if (!Validations.TextBoxValidation(bottomlength, 24 / conv_0, 2400 / conv_0)) return;
                     }
@@ -114,8 +114,8 @@ namespace SPA
                 // a round trip.
                 m_StaticPileAnalysisDocuments.pile.pileno = Convert.ToInt32(pileno.Text);
                 // Stored as the zero-based combo index: Lateral is 0 and Axial is 1.
-                m_StaticPileAnalysisDocuments.pile.analysis_type = Convert.ToInt32(analysistype.SelectedIndex);
-                m_StaticPileAnalysisDocuments.pile.fixed_top  = Convert.ToString(fixedTop.Text);
+                m_StaticPileAnalysisDocuments.pile.analysis_type = analysistype.SelectedIndex;
+                m_StaticPileAnalysisDocuments.pile.fixed_top  = fixedTop.Text;
                 m_StaticPileAnalysisDocuments.pile.pile_length = Convert.ToDouble(bottomlength.Text) * conv_0;
                 m_StaticPileAnalysisDocuments.pile.pile_width = Convert.ToDouble(width.Text) * conv_10;
                 m_StaticPileAnalysisDocuments.pile.pile_perimeter = Convert.ToDouble(peremeter.Text) * conv_10;
@@ -130,7 +130,7 @@ namespace SPA
                 {
                     m_StaticPileAnalysisDocuments.pile.tip_distance = 0.0;
                 }
-                m_StaticPileAnalysisDocuments.pile.fixed_bot=Convert.ToString(fixedBottom.Text);
+                m_StaticPileAnalysisDocuments.pile.fixed_bot=fixedBottom.Text;
                 m_StaticPileAnalysisDocuments.pile.pile_emod = Convert.ToDouble(modulusE.Text) * conv4_10;
                 m_StaticPileAnalysisDocuments.pile.pile_ix = Convert.ToDouble(inertiaIx.Text) * conv4_11;
 
@@ -189,8 +189,8 @@ namespace SPA
                 //show the current value in the file 
                 pileno.Text=Convert.ToString(m_StaticPileAnalysisDocuments.pile.pileno);
                 // A stored analysis_type outside 0..1 leaves the combo with no valid selection.
-                analysistype.SelectedIndex=Convert.ToInt32(m_StaticPileAnalysisDocuments.pile.analysis_type);
-                fixedTop.Text=Convert.ToString(m_StaticPileAnalysisDocuments.pile.fixed_top);
+                analysistype.SelectedIndex=m_StaticPileAnalysisDocuments.pile.analysis_type;
+                fixedTop.Text=m_StaticPileAnalysisDocuments.pile.fixed_top;
                 // Stored values are in base units; dividing converts them to display units. With a
                 // factor of 0, the result is infinity or NaN, not an exception.
                 bottomlength.Text = Validations.DisplayFormatDoubleValue(m_StaticPileAnalysisDocuments.pile.pile_length / conv_0);
@@ -199,7 +199,7 @@ namespace SPA
                 shaftarea.Text = Validations.DisplayFormatDoubleValue(m_StaticPileAnalysisDocuments.pile.pile_area / (conv_10 * conv_10));
                 pointarea.Text = Validations.DisplayFormatDoubleValue(m_StaticPileAnalysisDocuments.pile.area_point / (conv_10 * conv_10));
                 toplength.Text = Validations.DisplayFormatDoubleValue(m_StaticPileAnalysisDocuments.pile.tip_distance / conv_0);
-                fixedBottom.Text=Convert.ToString(m_StaticPileAnalysisDocuments.pile.fixed_bot);
+                fixedBottom.Text=m_StaticPileAnalysisDocuments.pile.fixed_bot;
                 modulusE.Text = Validations.DisplayFormatDoubleValue(m_StaticPileAnalysisDocuments.pile.pile_emod / conv4_10);
                 inertiaIx.Text = Validations.DisplayFormatDoubleValue(m_StaticPileAnalysisDocuments.pile.pile_ix / conv4_11);
 

@@ -410,7 +410,7 @@ namespace SPA
             }
             catch (System.IO.FileNotFoundException e)
             {
-                ShowMessage(e.Message.ToString());
+                ShowMessage(e.Message);
             }
             finally
             {
@@ -560,12 +560,12 @@ namespace SPA
             // The step starts at 0.0001 and grows tenfold until the largest magnitude divided by
             // it is below 10, which leaves 1 to 10 intervals. Example: 350 gives step 100 and 3.5
             // intervals. A magnitude below 0.0001, zero included, keeps step 0.0001.
-            yorder = .0001; val = yymax / ((double)yorder);
+            yorder = .0001; val = yymax / yorder;
 
             while (val >= 10)
             {
                 yorder = yorder * 10;
-                val = yymax / ((double)yorder);
+                val = yymax / yorder;
             }
             // When only 1 to 2 intervals would remain, the step is cut tenfold to give 10 to 20.
             // Example: 150 first gives step 100, then 10, and 15 intervals.
@@ -573,24 +573,24 @@ namespace SPA
                 yorder = yorder / 10.0;
             // Extents are rounded outward to whole steps. Example: with step 100, 350 becomes 400
             // and -250 becomes -300.
-            ymax = Math.Ceiling(ymax / (double)yorder) * yorder;
-            ymin = Math.Floor(ymin / (double)yorder) * yorder;
-            xorder = .0001; val = xxmax / (double)xorder;
+            ymax = Math.Ceiling(ymax / yorder) * yorder;
+            ymin = Math.Floor(ymin / yorder) * yorder;
+            xorder = .0001; val = xxmax / xorder;
             while (val >= 10)
             {
                 xorder = xorder * 10;
-                val = xxmax / (double)xorder;
+                val = xxmax / xorder;
             }
             if (val >= 1 && val < 2)
             {
                 xorder = xorder / 10.0;
             }
-            xmax = Math.Ceiling(xmax / (double)xorder) * xorder;
-            xmin = Math.Floor(xmin / (double)xorder) * xorder;
+            xmax = Math.Ceiling(xmax / xorder) * xorder;
+            xmin = Math.Floor(xmin / xorder) * xorder;
             // The plot window spans 22% to 78% of the width and runs from 12% of the height to the
             // top.
             h1 = Convert.ToInt32(0.22 * horiz); h2 = Convert.ToInt32(0.78 * horiz);
-            v1 = Convert.ToInt32(0.12 * vert); v2 = Convert.ToInt32(vert);
+            v1 = Convert.ToInt32(0.12 * vert); v2 = vert;
 
             if (StaticPileAnalysisDocuments.PlotShear)
             {
@@ -629,28 +629,28 @@ namespace SPA
             ymin = ymin / (u);
             xxmax = Math.Max(Math.Abs(xmax), Math.Abs(xmin));
             yymax = Math.Max(Math.Abs(ymax), Math.Abs(ymin));
-            yorder = .0001; val = yymax / ((double)yorder);
+            yorder = .0001; val = yymax / yorder;
             while (val >= 10)
             {
-                yorder = yorder * 10; val = yymax / ((double)yorder);
+                yorder = yorder * 10; val = yymax / yorder;
             }
             if (val >= 1 && val < 2)
                 yorder = yorder / 10.0;
-            ymax = Math.Ceiling(ymax / (double)yorder) * yorder;
-            ymin = Math.Floor(ymin / (double)yorder) * yorder;
-            xorder = .0001; val = xxmax / (double)xorder;
+            ymax = Math.Ceiling(ymax / yorder) * yorder;
+            ymin = Math.Floor(ymin / yorder) * yorder;
+            xorder = .0001; val = xxmax / xorder;
             while (val >= 10)
             {
-                xorder = xorder * 10; val = xxmax / (double)xorder;
+                xorder = xorder * 10; val = xxmax / xorder;
             }
             if (val >= 1 && val < 2)
             {
                 xorder = xorder / 10.0;
             }
-            xmax = Math.Ceiling(xmax / (double)xorder) * xorder;
-            xmin = Math.Floor(xmin / (double)xorder) * xorder;
+            xmax = Math.Ceiling(xmax / xorder) * xorder;
+            xmin = Math.Floor(xmin / xorder) * xorder;
             h1 = Convert.ToInt32(0.22 * horiz); h2 = Convert.ToInt32(0.78 * horiz);
-            v1 = Convert.ToInt32(0.12 * vert); v2 = Convert.ToInt32(vert);
+            v1 = Convert.ToInt32(0.12 * vert); v2 = vert;
             _SPAGraphics.m_SPAGraphics.show(h1, v1, h2, v2);
             _SPAGraphics.m_SPAGraphics.calc_sc(xmin, ymin, xmax, ymax);
             _SPAGraphics.m_SPAGraphics.ctext = 6;
@@ -811,7 +811,7 @@ namespace SPA
             _xmax = 0.0; _xmin = 0.0; _ymin = 0.0;
             // The depth range is the pile length plus tip_distance, and the moment range starts at
             // 0.
-            _ymax = (double)(m_StaticPileAnalysisDocuments.pile.pile_length) + m_StaticPileAnalysisDocuments.pile.tip_distance;
+            _ymax = m_StaticPileAnalysisDocuments.pile.pile_length + m_StaticPileAnalysisDocuments.pile.tip_distance;
 
 
             if (!ReadDataMoment())
@@ -823,29 +823,29 @@ namespace SPA
             ymin = ymin / m_StaticPileAnalysisDocuments.Conv0;
             xxmax = Math.Max(Math.Abs(xmax), Math.Abs(xmin));
             // The depth step follows the same search as in pile_plot.
-            yorder = .0001; val = ymax / (double)yorder;
+            yorder = .0001; val = ymax / yorder;
             while (val >= 10)
             {
-                yorder = yorder * 10; val = ymax / (double)yorder;
+                yorder = yorder * 10; val = ymax / yorder;
             }
             if (val >= 1 && val < 2)
                 yorder = yorder / 10.0;
-            ymax = Math.Ceiling(ymax / (double)yorder) * yorder;
+            ymax = Math.Ceiling(ymax / yorder) * yorder;
             // The rounded depth becomes the lower, negative edge. The upper edge is tip_distance
             // in the same units, so the plot runs from minus the depth up to tip_distance.
             ymin =-ymax;
             ymax = m_StaticPileAnalysisDocuments.pile.tip_distance / m_StaticPileAnalysisDocuments.Conv0;
-            xorder = .0001; val = xxmax / (double)xorder;
+            xorder = .0001; val = xxmax / xorder;
             while (val >= 10)
             {
-                xorder = xorder * 10; val = xxmax / (double)xorder;
+                xorder = xorder * 10; val = xxmax / xorder;
             }
             if (val >= 1 && val < 2)
             {
                 xorder = xorder / 10.0;
             }
-            xmax = Math.Ceiling(xmax / (double)xorder) * xorder;
-            xmin = Math.Floor(xmin / (double)xorder) * xorder;
+            xmax = Math.Ceiling(xmax / xorder) * xorder;
+            xmin = Math.Floor(xmin / xorder) * xorder;
             h1 = Convert.ToInt32(0.22 * horiz); h2 = Convert.ToInt32(0.78 * horiz);
             // The lower edge sits at 5% of the height here, against 12% for the deflection plot.
             v1 = Convert.ToInt32(0.05 * vert); v2 = vert;
@@ -947,8 +947,8 @@ namespace SPA
                                 // by startnode so that the first block below any tip block starts
                                 // at 0. Example: length 20, startnode 2, i 5 gives -4 to -5;
                                 // startnode 1, i 5 gives -3 to -4.
-                                y0 = -((double)m_StaticPileAnalysisDocuments.pile.pile_length / 20.0) * (i - 3 + startnode);
-                                y1 = -((double)m_StaticPileAnalysisDocuments.pile.pile_length / 20.0) * (i - 2 + startnode);
+                                y0 = -(m_StaticPileAnalysisDocuments.pile.pile_length / 20.0) * (i - 3 + startnode);
+                                y1 = -(m_StaticPileAnalysisDocuments.pile.pile_length / 20.0) * (i - 2 + startnode);
 
                             }
                             // The segment runs from row 3 at the upper depth to row 9 at the lower
@@ -1087,28 +1087,28 @@ namespace SPA
             ymin = ymin / (u);
             xxmax = Math.Max(Math.Abs(xmax), Math.Abs(xmin));
             yymax = Math.Max(Math.Abs(ymax), Math.Abs(ymin));
-            yorder = .0001; val = yymax / ((double)yorder);
+            yorder = .0001; val = yymax / yorder;
             while (val >= 10)
             {
-                yorder = yorder * 10; val = yymax / ((double)yorder);
+                yorder = yorder * 10; val = yymax / yorder;
             }
             if (val >= 1 && val < 2)
                 yorder = yorder / 10.0;
-            ymax = Math.Ceiling(ymax / (double)yorder) * yorder;
-            ymin = Math.Floor(ymin / (double)yorder) * yorder;
-            xorder = .0001; val = xxmax / (double)xorder;
+            ymax = Math.Ceiling(ymax / yorder) * yorder;
+            ymin = Math.Floor(ymin / yorder) * yorder;
+            xorder = .0001; val = xxmax / xorder;
             while (val >= 10)
             {
-                xorder = xorder * 10; val = xxmax / (double)xorder;
+                xorder = xorder * 10; val = xxmax / xorder;
             }
             if (val >= 1 && val < 2)
             {
                 xorder = xorder / 10.0;
             }
-            xmax = Math.Ceiling(xmax / (double)xorder) * xorder;
-            xmin = Math.Floor(xmin / (double)xorder) * xorder;
+            xmax = Math.Ceiling(xmax / xorder) * xorder;
+            xmin = Math.Floor(xmin / xorder) * xorder;
             h1 = Convert.ToInt32(0.22 * horiz); h2 = Convert.ToInt32(0.78 * horiz);
-            v1 = Convert.ToInt32(0.12 * vert); v2 = Convert.ToInt32(vert);
+            v1 = Convert.ToInt32(0.12 * vert); v2 = vert;
 
             if (StaticPileAnalysisDocuments.PlotShear_DXF == true)
             {
@@ -1247,7 +1247,7 @@ namespace SPA
             if (StaticPileAnalysisDocuments.PlotMoment_DXF == true)
             {
                 _xmax = 0.0; _xmin = 0.0; _ymin = 0.0;
-                _ymax = (double)(m_StaticPileAnalysisDocuments.pile.pile_length) + m_StaticPileAnalysisDocuments.pile.tip_distance;
+                _ymax = m_StaticPileAnalysisDocuments.pile.pile_length + m_StaticPileAnalysisDocuments.pile.tip_distance;
 
 
                 // nc and pfor here come from the ReadDataShear call at the top of this method.
@@ -1259,27 +1259,27 @@ namespace SPA
                 xmax = xmax / u1; xmin = xmin / u1; ymax = ymax / m_StaticPileAnalysisDocuments.Conv0;
                 ymin = ymin / m_StaticPileAnalysisDocuments.Conv0;
                 xxmax = Math.Max(Math.Abs(xmax), Math.Abs(xmin));
-                yorder = .0001; val = ymax / (double)yorder;
+                yorder = .0001; val = ymax / yorder;
                 while (val >= 10)
                 {
-                    yorder = yorder * 10; val = ymax / (double)yorder;
+                    yorder = yorder * 10; val = ymax / yorder;
                 }
                 if (val >= 1 && val < 2)
                     yorder = yorder / 10.0;
-                ymax = Math.Ceiling(ymax / (double)yorder) * yorder;
+                ymax = Math.Ceiling(ymax / yorder) * yorder;
                 ymin = -ymax;
                 ymax = m_StaticPileAnalysisDocuments.pile.tip_distance / m_StaticPileAnalysisDocuments.Conv0;
-                xorder = .0001; val = xxmax / (double)xorder;
+                xorder = .0001; val = xxmax / xorder;
                 while (val >= 10)
                 {
-                    xorder = xorder * 10; val = xxmax / (double)xorder;
+                    xorder = xorder * 10; val = xxmax / xorder;
                 }
                 if (val >= 1 && val < 2)
                 {
                     xorder = xorder / 10.0;
                 }
-                xmax = Math.Ceiling(xmax / (double)xorder) * xorder;
-                xmin = Math.Floor(xmin / (double)xorder) * xorder;
+                xmax = Math.Ceiling(xmax / xorder) * xorder;
+                xmin = Math.Floor(xmin / xorder) * xorder;
                 h1 = Convert.ToInt32(0.22 * horiz); h2 = Convert.ToInt32(0.78 * horiz);
                 // The lower edge is 12% here, against 5% in PlotMOM.
                 v1 = Convert.ToInt32(0.12 * vert); v2 = vert;
@@ -1375,8 +1375,8 @@ namespace SPA
                                 }
                                 else
                                 {
-                                    y0 = -((double)m_StaticPileAnalysisDocuments.pile.pile_length / 20.0) * (i - 3 + startnode);
-                                    y1 = -((double)m_StaticPileAnalysisDocuments.pile.pile_length / 20.0) * (i - 2 + startnode);
+                                    y0 = -(m_StaticPileAnalysisDocuments.pile.pile_length / 20.0) * (i - 3 + startnode);
+                                    y1 = -(m_StaticPileAnalysisDocuments.pile.pile_length / 20.0) * (i - 2 + startnode);
 
                                 }
                                 x0 = pfor[3][nc - 1];

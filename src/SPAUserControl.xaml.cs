@@ -1065,8 +1065,8 @@ namespace SPA
 
             else
             {
-                int Height = Convert.ToInt32(StaticPileAnalysisDocuments.refMainPanel.Height);
-                int Width = Convert.ToInt32(StaticPileAnalysisDocuments.refMainPanel.Width);
+                int Height = StaticPileAnalysisDocuments.refMainPanel.Height;
+                int Width = StaticPileAnalysisDocuments.refMainPanel.Width;
                 System.Drawing.Rectangle mainpanel = new System.Drawing.Rectangle();
 
                 // The bitmap is drawn in the largest square that fits the panel, centred along the
