@@ -444,14 +444,14 @@ namespace SPA
                 // stiffness comes through the section values in PROP.
                 sw.WriteLine("1 1");
                 mat.active = 1;
-                mat.desg = String.Format("{0}", "Pile Shaft");
+                mat.desg = "Pile Shaft";
                 sw.WriteLine(mat.desg);
                 mat.modulus = m_StaticPileAnalysisDocuments.pile.pile_emod;
                 mat.poisson = 0.25;
                 sw.WriteLine(mat.modulus + " " + mat.poisson + " 0 0 0");
 
                 sw.WriteLine("2 1");
-                mat.desg = String.Format("{0}", "Soil Springs");
+                mat.desg = "Soil Springs";
                 sw.WriteLine(mat.desg);
                 mat.modulus = 1e+06;
                 mat.poisson = 0.0;
@@ -473,7 +473,7 @@ namespace SPA
                 prop.active = 1;
                 prop.group = 1;
                 sw.WriteLine("1 " + 1);
-                prop.desg = String.Format("{0}", "Pile Shaft");
+                prop.desg = "Pile Shaft";
                 sw.WriteLine(prop.desg);
                 sw.WriteLine("Dummy");
                 prop.prop[0] = prop.prop[1] = prop.prop[2] = prop.prop[3] = prop.prop[4] = prop.prop[5] = prop.prop[6] = 0;
@@ -566,7 +566,7 @@ namespace SPA
                 sw.WriteLine("#px py pz mx my mz alpha beta gamma");
                 sw.WriteLine("~NLOAD");
                 loads.active = 1;
-                loads.descr = String.Format("{0}", "Pile Loads");
+                loads.descr = "Pile Loads";
                 // Loads always go on the top node of the shaft: node 1 with a tip node, otherwise
                 // node 2.
                 loads.list = String.Format("{0:d}", startnode);
@@ -720,9 +720,6 @@ namespace SPA
 				else
 					str = str + (m_StaticPileAnalysisDocuments.pile.vert_steps + 1);
 
-				directory = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
-				directory = directory.Substring(6, directory.Length - 6);
-
 				String outputfile = StaticPileAnalysisDocuments.temporaryfilepath + "\\" + m_StaticPileAnalysisDocuments.ProjectName;
 				// The .out file goes to the project temporary path. The fields after it are passed
 				// through as written.
@@ -777,19 +774,8 @@ namespace SPA
             try
             {
                 bool flag = true; // Tells user all is well or something is wrong
-                // args is built but never passed to the solver; only the delegate arguments are
-                // used.
-                int n = 6;  //Number of arguments equal to argc
-                String[] args = new String[n];  //args[0] through args[n-1]= argv[1] through argv[n]
                 String directory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
                 directory = directory.Substring(6, directory.Length - 6);
-
-                args[0] = "analyze";
-                args[1] = "-a" + directory + "\\spa.in";
-                args[2] = "-o" + directory + "\\spa.tst";
-                args[3] = "-b3";
-                args[4] = "-p" + directory;
-                args[5] = "-j0";
 
                 String ProgramName = "stat";
                 String ProgramPath = directory;

@@ -91,15 +91,6 @@ namespace SPA
                 }
             }
 
-            for (int j = 0; j < 10; j++)
-            {
-                if (value.Contains("NumPad" + j))
-                {
-                    return;
-                }
-            }
-
-
             KeyConverter keyConverter = new KeyConverter();
             // The first character of the key name is checked, so D0 to D9 give 'D', not a digit.
             char keyChar = keyConverter.ConvertToString(e.Key)[0];

@@ -124,8 +124,6 @@ namespace SPA
                             InputDataWriter inputDataWriter = new InputDataWriter(filepath);
                             inputDataWriter.WriteInputData();
                             SPAUserControl.NameFile = filepath;
-                            // The split result is not used afterwards.
-                            string[] strCnames = filepath.Split('\\');
                             StaticPileAnalysisDocuments.checkedit = false;
                         }
                         else
@@ -168,8 +166,6 @@ namespace SPA
                     StaticPileAnalysisDocuments.refMainPanel.Width = (int)(Application.Current.MainWindow.ActualWidth - 200.0);
                     StaticPileAnalysisDocuments.refMainPanel.Height = (int)(Application.Current.MainWindow.ActualHeight - 100.0);
                     SPAGraphicsST obj1;
-                    obj1 = SPAGraphicsST.Instance;
-
                     obj1 = SPAGraphicsST.Instance;
                     // The DirectX device is released and rebuilt on the panel handle, since it is
                     // bound to the old panel size.

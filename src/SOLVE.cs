@@ -99,8 +99,7 @@ namespace SPA
             for (x = x_min; x <= xend; x += xorder)
             {
                 _SPAGraphics.m_SPAGraphics.pline(x, y_min, x, y_max);
-                buf = "";
-                buf += String.Format("{0,-3:f0}", (x / xorder));
+                buf = String.Format("{0,-3:f0}", (x / xorder));
                 _SPAGraphics.m_SPAGraphics.gtext(x, y_min - 0.06 * cr, buf, 0);
 
             }
@@ -108,8 +107,7 @@ namespace SPA
             for (y = y_min; y <= yend; y += yorder)
             {
                 _SPAGraphics.m_SPAGraphics.pline(x_min, y, x_max, y);
-                buf = "";
-                buf += String.Format("{0,3:f0}", y / yorder);
+                buf = String.Format("{0,3:f0}", y / yorder);
                 _SPAGraphics.m_SPAGraphics.gtext(x_max + (0.015 * x_max), y, buf, 0);
             }
 
@@ -658,9 +656,9 @@ namespace SPA
             _SPAGraphics.m_SPAGraphics.ctext = 5;
             x1 = .8 * horiz; y1 = .55 * vert;
             if (m_StaticPileAnalysisDocuments.pile.analysis_type == 0)
-                buf = String.Format("{0}", "H LOAD");
+                buf = "H LOAD";
             else
-                buf = String.Format("{0}", "V LOAD");
+                buf = "V LOAD";
             _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             x1 = .8 * horiz; y1 = .51 * vert;
             buf = String.Format("{0} x {1:f}", m_StaticPileAnalysisDocuments.ABBR13, yorder);
@@ -709,14 +707,14 @@ namespace SPA
             y1 = 0.8 * vert;
             if (m_StaticPileAnalysisDocuments.pile.analysis_type == 0)
             {
-                buf = String.Format("{0}", "  Vertical Load");
+                buf = "  Vertical Load";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 // The panel prints the load of the direction that is not on the y axis.
                 buf = String.Format("    {0:f} {1}", m_StaticPileAnalysisDocuments.pile.vert_load / u, m_StaticPileAnalysisDocuments.ABBR13);
             }
             else
             {
-                buf = String.Format("{0}", "  Horizontal Load");
+                buf = "  Horizontal Load";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 buf = String.Format("    {0:f}  {1}", m_StaticPileAnalysisDocuments.pile.horz_load / u, m_StaticPileAnalysisDocuments.ABBR13);
             }
@@ -724,13 +722,13 @@ namespace SPA
             y1 = 0.75 * (vert);
             _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             y1 = 0.7 * (vert);
-            buf = String.Format("{0}", "  Maximum Moment");
+            buf = "  Maximum Moment";
             _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             y1 = 0.65 * (vert);
             buf = String.Format("    {0:f} {1}-{2}", maxmom / u1, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
             _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             y1 = 0.6 * vert;
-            buf = String.Format("{0}", "  Maximum Shear");
+            buf = "  Maximum Shear";
             _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             y1 = 0.55 * vert;
             buf = String.Format("    {0:f} {1}", maxshear / u, m_StaticPileAnalysisDocuments.ABBR13);
@@ -742,7 +740,7 @@ namespace SPA
             if (ptreact < -0.0001)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                buf = String.Format("{0}", "  Point Pressure");
+                buf = "  Point Pressure";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 // ptreact is negative whenever this is shown, so negating it gives a positive
@@ -753,7 +751,7 @@ namespace SPA
             if (Math.Abs(soilreact) > 0.0001)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                buf = String.Format("{0}", "  Max. Hor. Soil Press.");
+                buf = "  Max. Hor. Soil Press.";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 // Multiplying by 20 and dividing by width and pile length equals dividing by width
@@ -765,7 +763,7 @@ namespace SPA
             if (Math.Abs(skinfrict) > 0.0001)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                buf = String.Format("{0}", "  Max. Skin Friction");
+                buf = "  Max. Skin Friction";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 // As above with ten: the divisor is the perimeter times one tenth of the pile
@@ -855,7 +853,7 @@ namespace SPA
             grid(xorder, yorder, xmin, ymin, xmax, ymax);/*uses the global varaiables*/
             _SPAGraphics.m_SPAGraphics.ctext = 5;
             x1 = .8 * horiz; y1 = .55 * vert;
-            buf = String.Format("{0}", " DEPTH");
+            buf = " DEPTH";
             _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             x1 = .8 * horiz; y1 = .51 * vert;
             buf = String.Format("{0} x {1:f}", m_StaticPileAnalysisDocuments.ABBR0, yorder);
@@ -978,26 +976,26 @@ namespace SPA
             y1 = 0.8 * vert;
             if (m_StaticPileAnalysisDocuments.pile.analysis_type == 0)
             {
-                buf = String.Format("{0}", "  Vertical Load");
+                buf = "  Vertical Load";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 buf = String.Format("    {0:f}{1}", m_StaticPileAnalysisDocuments.pile.vert_load / u, m_StaticPileAnalysisDocuments.ABBR13);
             }
             else
             {
-                buf = String.Format("{0}", "  Horizontal Load");
+                buf = "  Horizontal Load";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 buf = String.Format("    {0:f} {1}", m_StaticPileAnalysisDocuments.pile.horz_load / u, m_StaticPileAnalysisDocuments.ABBR13);
             }
             y1 = 0.75 * (vert);
             _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             y1 = 0.7 * (vert);
-            buf = String.Format("{0}", "  Maximum Moment");
+            buf = "  Maximum Moment";
             _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             y1 = 0.65 * (vert);
             buf = String.Format("    {0:f} {1}-{2}", maxmom / u1, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
             _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             y1 = 0.6 * vert;
-            buf = String.Format("{0}", "  Maximum Shear");
+            buf = "  Maximum Shear";
             _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             y1 = 0.55 * vert;
             buf = String.Format("    {0:f} {1}", maxshear / u, m_StaticPileAnalysisDocuments.ABBR13);
@@ -1006,7 +1004,7 @@ namespace SPA
             if (ptreact < -0.0001)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                buf = String.Format("{0}", "  Point Pressure");
+                buf = "  Point Pressure";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 buf = String.Format("    {0,5:f3} {1}/{2}^2", -ptreact / m_StaticPileAnalysisDocuments.pile.area_point / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
@@ -1015,7 +1013,7 @@ namespace SPA
             if (Math.Abs(soilreact) > 0.0001)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                buf = String.Format("{0}", "  Max. Hor. Soil Press.");
+                buf = "  Max. Hor. Soil Press.";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 buf = String.Format("    {0,5:f3} {1}/{2}^2", -soilreact * 20 / m_StaticPileAnalysisDocuments.pile.pile_width / m_StaticPileAnalysisDocuments.pile.pile_length / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
@@ -1024,7 +1022,7 @@ namespace SPA
             if (Math.Abs(skinfrict) > 0.0001)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                buf = String.Format("{0}", "  Max. Skin Friction");
+                buf = "  Max. Skin Friction";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 buf = String.Format("    {0,5:f3} {1}/{2}^2", -skinfrict * 10 / m_StaticPileAnalysisDocuments.pile.pile_perimeter / m_StaticPileAnalysisDocuments.pile.pile_length / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
@@ -1119,9 +1117,9 @@ namespace SPA
                 _SPAGraphics.m_SPAGraphics.ctext = 5;
                 x1 = .8 * horiz; y1 = .55 * vert;
                 if (m_StaticPileAnalysisDocuments.pile.analysis_type == 0)
-                    buf = String.Format("{0}", "H LOAD");
+                    buf = "H LOAD";
                 else
-                    buf = String.Format("{0}", "V LOAD");
+                    buf = "V LOAD";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 x1 = .8 * horiz; y1 = .51 * vert;
                 buf = String.Format("{0} x {1:f}", m_StaticPileAnalysisDocuments.ABBR13, yorder);
@@ -1167,26 +1165,26 @@ namespace SPA
                 y1 = 0.8 * vert;
                 if (m_StaticPileAnalysisDocuments.pile.analysis_type == 0)
                 {
-                    buf = String.Format("{0}", "  Vertical Load");
+                    buf = "  Vertical Load";
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                     buf = String.Format("    {0:f} {1}", m_StaticPileAnalysisDocuments.pile.vert_load / u, m_StaticPileAnalysisDocuments.ABBR13);
                 }
                 else
                 {
-                    buf = String.Format("{0}", "  Horizontal Load");
+                    buf = "  Horizontal Load";
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                     buf = String.Format("    {0:f} {1}", m_StaticPileAnalysisDocuments.pile.horz_load / u, m_StaticPileAnalysisDocuments.ABBR13);
                 }
                 y1 = 0.75 * (vert);
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = 0.7 * (vert);
-                buf = String.Format("{0}", "  Maximum Moment");
+                buf = "  Maximum Moment";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = 0.65 * (vert);
                 buf = String.Format("    {0:f} {1}-{2}", maxmom / u1, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = 0.6 * vert;
-                buf = String.Format("{0}", "  Maximum Shear");
+                buf = "  Maximum Shear";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = 0.55 * vert;
                 buf = String.Format("    {0:f} {1}", maxshear / u, m_StaticPileAnalysisDocuments.ABBR13);
@@ -1195,7 +1193,7 @@ namespace SPA
                 if (ptreact < -0.0001)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                    buf = String.Format("{0}", "  Point Pressure");
+                    buf = "  Point Pressure";
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = String.Format("    {0,5:f3} {1}/{2}^2", -ptreact / m_StaticPileAnalysisDocuments.pile.area_point / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
@@ -1204,7 +1202,7 @@ namespace SPA
                 if (Math.Abs(soilreact) > 0.0001)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                    buf = String.Format("{0}", "  Max. Hor. Soil Press.");
+                    buf = "  Max. Hor. Soil Press.";
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = String.Format("    {0,5:f3} {1}/{2}^2", -soilreact * 20 / m_StaticPileAnalysisDocuments.pile.pile_width / m_StaticPileAnalysisDocuments.pile.pile_length / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
@@ -1213,7 +1211,7 @@ namespace SPA
                 if (Math.Abs(skinfrict) > 0.0001)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                    buf = String.Format("{0}", "  Max. Skin Friction");
+                    buf = "  Max. Skin Friction";
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = String.Format("    {0,5:f3} {1}/{2}^2", -skinfrict * 10 / m_StaticPileAnalysisDocuments.pile.pile_perimeter / m_StaticPileAnalysisDocuments.pile.pile_length / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
@@ -1289,7 +1287,7 @@ namespace SPA
                 grid(xorder, yorder, xmin, ymin, xmax, ymax);/*uses the global varaiables*/
                 _SPAGraphics.m_SPAGraphics.ctext = 5;
                 x1 = .8 * horiz; y1 = .55 * vert;
-                buf = String.Format("{0}", " DEPTH");
+                buf = " DEPTH";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 x1 = .8 * horiz; y1 = .51 * vert;
                 buf = String.Format("{0} x {1:f}", m_StaticPileAnalysisDocuments.ABBR0, yorder);
@@ -1403,26 +1401,26 @@ namespace SPA
                 y1 = 0.8 * vert;
                 if (m_StaticPileAnalysisDocuments.pile.analysis_type == 0)
                 {
-                    buf = String.Format("{0}", "  Vertical Load");
+                    buf = "  Vertical Load";
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                     buf = String.Format("    {0:f} {1}", m_StaticPileAnalysisDocuments.pile.vert_load / u, m_StaticPileAnalysisDocuments.ABBR13);
                 }
                 else
                 {
-                    buf = String.Format("{0}", "  Horizontal Load");
+                    buf = "  Horizontal Load";
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                     buf = String.Format("    {0:f} {1}", m_StaticPileAnalysisDocuments.pile.horz_load / u, m_StaticPileAnalysisDocuments.ABBR13);
                 }
                 y1 = 0.75 * (vert);
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = 0.7 * (vert);
-                buf = String.Format("{0}", "  Maximum Moment");
+                buf = "  Maximum Moment";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = 0.65 * (vert);
                 buf = String.Format("    {0:f} {1}-{2}", maxmom / u1, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = 0.6 * vert;
-                buf = String.Format("{0}", "  Maximum Shear");
+                buf = "  Maximum Shear";
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 y1 = 0.55 * vert;
                 buf = String.Format("    {0:f} {1}", maxshear / u, m_StaticPileAnalysisDocuments.ABBR13);
@@ -1431,7 +1429,7 @@ namespace SPA
                 if (ptreact < -0.0001)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                    buf = String.Format("{0}", "  Point Pressure");
+                    buf = "  Point Pressure";
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = String.Format("    {0,5:f3} {1}/{2}^2", -ptreact / m_StaticPileAnalysisDocuments.pile.area_point / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
@@ -1440,7 +1438,7 @@ namespace SPA
                 if (Math.Abs(soilreact) > 0.0001)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                    buf = String.Format("{0}", "  Max. Hor. Soil Press.");
+                    buf = "  Max. Hor. Soil Press.";
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = String.Format("    {0,5:f3} {1}/{2}^2", -soilreact * 20 / m_StaticPileAnalysisDocuments.pile.pile_width / m_StaticPileAnalysisDocuments.pile.pile_length / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
@@ -1449,7 +1447,7 @@ namespace SPA
                 if (Math.Abs(skinfrict) > 0.0001)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
-                    buf = String.Format("{0}", "  Max. Skin Friction");
+                    buf = "  Max. Skin Friction";
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = String.Format("    {0,5:f3} {1}/{2}^2", -skinfrict * 10 / m_StaticPileAnalysisDocuments.pile.pile_perimeter / m_StaticPileAnalysisDocuments.pile.pile_length / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
@@ -1526,9 +1524,6 @@ namespace SPA
             bool bold = false;
 
             /****/
-            //Decode the Application Directory from the CodeBase
-            string b = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
-            b = b.Substring(6, b.Length - 6);
             string SourceFile = StaticPileAnalysisDocuments.temporaryfilepath + "\\" + m_StaticPileAnalysisDocuments.ProjectName + ".out";
 
             m_DataStreamRead = new FileStream(SourceFile, FileMode.Open, FileAccess.Read);

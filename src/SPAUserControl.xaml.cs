@@ -229,7 +229,6 @@ namespace SPA
                         // The default file is looked up in the current working directory, not in
                         // PathOfexe, so it depends on where the process was started.
                         string strDefaultFilepath = Directory.GetCurrentDirectory();
-                        string[] words = strDefaultFilepath.Split('\\');
                         strDefaultFilepath += "\\";
                         strFileName = strDefaultFilepath + "Default" + ".spa";
                         System.Windows.Application.Current.MainWindow.Title ="Default.spa";
@@ -257,8 +256,6 @@ namespace SPA
                     {
                         reader.ReadInputData();
                         blnReturn = true;
-                        String[] LineArray;
-                        LineArray = strFileName.Split('\\');
                         StaticPileAnalysisDocuments.WndHostLoaded = true;
                     }
                     catch (Exception ex)
@@ -445,7 +442,7 @@ namespace SPA
                     psi.WindowStyle = System.Diagnostics.ProcessWindowStyle.Maximized;
                     System.Diagnostics.Process.Start(psi);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     ErrorMessage error = new ErrorMessage("Could not invoke Static Pile Analysis\nHelp. Make sure Adobe Reader is installed\nand associated with the .pdf extension.");
                     error.Owner = Application.Current.MainWindow;

@@ -433,8 +433,6 @@ namespace SPA
             PathOfexe = System.IO.Directory.GetCurrentDirectory();
             deleteT1 = System.IO.Directory.GetCurrentDirectory();
             temporaryfilepath = System.IO.Directory.GetCurrentDirectory();
-            string dummystring = defaultfilePath;
-            string[] lines = dummystring.Split('\\');
             // The default project file is Default.spa in that directory, for example
             // "C:\work\Default.spa".
             defaultfilePath += @"\";
