@@ -116,7 +116,7 @@ namespace SPA
                 // Without it, node 1 is never written and elements start at node 2.
                 if (Convert.ToBoolean(m_StaticPileAnalysisDocuments.pile.tip_distance))
                 {
-                    node.active = 1;
+                    node.active = GlobalData.ACTIVE;
                     node.xyz[0] = 0 - (m_StaticPileAnalysisDocuments.pile.tip_distance * dyvec);
                     node.xyz[1] = 0 + (m_StaticPileAnalysisDocuments.pile.tip_distance * dxvec);
                     sw.WriteLine("1 " + node.xyz[0] + " " + node.xyz[1] + " 0");
@@ -137,7 +137,7 @@ namespace SPA
                 // Shaft nodes 2 to 22 run from y = 0 down to y = -pile_length in steps of dzscall.
                 for (int count = 0; count < 21; count++)
                 {
-                    node.active = 1;
+                    node.active = GlobalData.ACTIVE;
                     node.xyz[0] = 0 + (dzscall * dyvec * count);
                     node.xyz[1] = 0 - (dzscall * dxvec * count);
                     sw.WriteLine((count + 2) + " " + node.xyz[0] + " " + node.xyz[1] + " 0");
@@ -159,7 +159,7 @@ namespace SPA
                 // springs join each shaft node to its anchor.
                 for (int count = 0; count < 21; count++)
                 {
-                    node.active = 1;
+                    node.active = GlobalData.ACTIVE;
                     node.xyz[0] = 0 + (dzscall * dyvec * count + 10 * dxvec);
                     node.xyz[1] = 0 - (dzscall * dxvec * count + 10 * dyvec);
                     sw.WriteLine((count + 23) + " " + node.xyz[0] + " " + node.xyz[1] + " 0");
@@ -182,7 +182,7 @@ namespace SPA
                 // i sits at y = -(2*i*dzscall + 10).
                 for (int count = 0; count < 10; count++)
                 {
-                    node.active = 1;
+                    node.active = GlobalData.ACTIVE;
                     node.xyz[0] = 0 + ((dzscall * 2 * count + 10) * dyvec);
                     node.xyz[1] = 0 - ((dzscall * 2 * count + 10) * dxvec);
                     sw.WriteLine((count + 44) + " " + node.xyz[0] + " " + node.xyz[1] + " 0 ");
@@ -213,7 +213,7 @@ namespace SPA
                 sw.WriteLine("~SUPPORT");
                 if (Convert.ToBoolean(m_StaticPileAnalysisDocuments.pile.tip_distance))
                 {
-                    node.active = 1;
+                    node.active = GlobalData.ACTIVE;
                     // Codes -1 here and below are written for dz, ox and oy, which fixes the
                     // out-of-plane freedoms. The last code, oz, is 1 only when the top is fixed
                     // against rotation.
@@ -227,7 +227,7 @@ namespace SPA
                         node.code[5] = 0;
                         // node.active is set here but never written out. Only the codes reach the
                         // file.
-                        node.active = -1;
+                        node.active = GlobalData.INACTIVE;
                     }
                     sw.WriteLine("1");
                     sw.WriteLine("0 0 " + node.code[2] + " " + node.code[3] + " " + node.code[4] + " " + node.code[5] + " 0 0 0 0 0 0");
@@ -248,7 +248,7 @@ namespace SPA
 
                 for (int count = 0; count < 21; count++)
                 {
-                    node.active = 1;
+                    node.active = GlobalData.ACTIVE;
                     node.code[2] = -1;
                     node.code[3] = -1;
                     node.code[4] = -1;
@@ -296,7 +296,7 @@ namespace SPA
 
                 for (int count = 0; count < 21; count++)
                 {
-                    node.active = 1;
+                    node.active = GlobalData.ACTIVE;
                     // The code pair (1, count+2) comes first in each anchor's DOF line, and both
                     // numbers are written to the file as given. The trailing fields -1 -1 -1 1
                     // restrain dz, ox, oy and oz.
@@ -325,7 +325,7 @@ namespace SPA
 
                 for (int count = 0; count < 10; count++)
                 {
-                    node.active = 1;
+                    node.active = GlobalData.ACTIVE;
                     node.xyz[0] = 0 + ((dzscall * 2 * count + 10) * dyvec);
                     node.xyz[1] = 0 - ((dzscall * 2 * count + 10) * dxvec);
                     // Vertical-spring anchors take (2*count+2, 1) in the first two DOF fields,
@@ -375,8 +375,8 @@ namespace SPA
                 // 22. For example, with a tip node, 21 elements run 1-2 through 21-22.
                 for (int i = 0; i < (22 - startnode); i++)   //Elements for first pile group
                 {
-                    elem.active = 1;
-                    elem.group = 1;
+                    elem.active = GlobalData.ACTIVE;
+                    elem.group = GlobalData.PRISBM;
                     elem.grp.group1.nodes[0] = startnode + i;
                     elem.grp.group1.nodes[1] = startnode + 1 + i;
                     elem.prop_id = 1;
@@ -395,8 +395,8 @@ namespace SPA
                 // gaps whether or not the tip node exists.
                 for (int i = 0; i < 21; i++)  //Elements for springs
                 {
-                    elem.active = 1;
-                    elem.group = 8;
+                    elem.active = GlobalData.ACTIVE;
+                    elem.group = GlobalData.FUSE;
                     elem.grp.group1_9.nodes[0] = 2 + i;
                     elem.grp.group1_9.nodes[1] = 23 + i;
                     elem.prop_id = 2 + i;
@@ -414,8 +414,8 @@ namespace SPA
                 // and use properties 23 to 32.
                 for (int i = 0; i < 10; i++)  //Elements for springs
                 {
-                    elem.active = 1;
-                    elem.group = 8;
+                    elem.active = GlobalData.ACTIVE;
+                    elem.group = GlobalData.FUSE;
                     elem.grp.group1_9.nodes[0] = 2 + i * 2;
                     elem.grp.group1_9.nodes[1] = 44 + i;
                     elem.prop_id = 23 + i;
@@ -443,7 +443,7 @@ namespace SPA
                 // Material 2 is a nominal stiff material for the spring elements. Their real
                 // stiffness comes through the section values in PROP.
                 sw.WriteLine("1 1");
-                mat.active = 1;
+                mat.active = GlobalData.ACTIVE;
                 mat.desg = "Pile Shaft";
                 sw.WriteLine(mat.desg);
                 mat.modulus = m_StaticPileAnalysisDocuments.pile.pile_emod;
@@ -470,8 +470,8 @@ namespace SPA
                 sw.WriteLine("#area ix iy iz ixy sfy sfx cw (if elem_type_id=1)");
                 sw.WriteLine("#area (if elem_type_id=3)");
                 sw.WriteLine("~PROP");
-                prop.active = 1;
-                prop.group = 1;
+                prop.active = GlobalData.ACTIVE;
+                prop.group = GlobalData.PRISBM;
                 sw.WriteLine("1 " + 1);
                 prop.desg = "Pile Shaft";
                 sw.WriteLine(prop.desg);
@@ -485,8 +485,8 @@ namespace SPA
                 prop.prop[5] = 2;
                 prop.prop[6] = 2;
                 sw.WriteLine(prop.prop[0] + " " + prop.prop[1] + " " + prop.prop[2] + " " + prop.prop[3] + " " + prop.prop[4] + " " + prop.prop[5] + " " + prop.prop[6] + " 0");
-                prop.active = 1;
-                prop.group = 8;
+                prop.active = GlobalData.ACTIVE;
+                prop.group = GlobalData.FUSE;
                 // The horizontal subgrade modulus at relative depth d is As + Bs*d^Expo, where d =
                 // i/20. For example, As=10, Bs=20 and Expo=1 give 20 at mid-depth.
                 as1[0] = m_StaticPileAnalysisDocuments.pile.As;
@@ -565,7 +565,7 @@ namespace SPA
                 sw.WriteLine("#node_id");
                 sw.WriteLine("#px py pz mx my mz alpha beta gamma");
                 sw.WriteLine("~NLOAD");
-                loads.active = 1;
+                loads.active = GlobalData.ACTIVE;
                 loads.descr = "Pile Loads";
                 // Loads always go on the top node of the shaft: node 1 with a tip node, otherwise
                 // node 2.

@@ -62,7 +62,7 @@ namespace SPA
                     // Ranges are in the stored units and are divided by the factor so they apply
                     // to the displayed units. For example, with conv_0 = 12, the length limits
                     // 24..2400 become 2..200 on screen.
-                    if (!Validations.TextBoxValidation(pileno, 1, 999)) return;
+                    if (!Validations.TextBoxValidation(pileno, 1, GlobalData.MAXPILES)) return;
 
                     
 

@@ -737,7 +737,7 @@ namespace SPA
             // and one for the value, so absent entries leave no gap. Example: with no point
             // pressure, the soil pressure label sits at 0.5 and its value at 0.45.
             cnt = 0;
-            if (ptreact < -0.0001)
+            if (ptreact < -GlobalData.DTOL)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 buf = "  Point Pressure";
@@ -748,7 +748,7 @@ namespace SPA
                 buf = String.Format("    {0,5:f3} {1}/{2}^2", -ptreact / m_StaticPileAnalysisDocuments.pile.area_point / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             }
-            if (Math.Abs(soilreact) > 0.0001)
+            if (Math.Abs(soilreact) > GlobalData.DTOL)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 buf = "  Max. Hor. Soil Press.";
@@ -760,7 +760,7 @@ namespace SPA
                 buf = String.Format("    {0,5:f3} {1}/{2}^2", -soilreact * 20 / m_StaticPileAnalysisDocuments.pile.pile_width / m_StaticPileAnalysisDocuments.pile.pile_length / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             }
-            if (Math.Abs(skinfrict) > 0.0001)
+            if (Math.Abs(skinfrict) > GlobalData.DTOL)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 buf = "  Max. Skin Friction";
@@ -1001,7 +1001,7 @@ namespace SPA
             buf = String.Format("    {0:f} {1}", maxshear / u, m_StaticPileAnalysisDocuments.ABBR13);
             _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             cnt = 0;
-            if (ptreact < -0.0001)
+            if (ptreact < -GlobalData.DTOL)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 buf = "  Point Pressure";
@@ -1010,7 +1010,7 @@ namespace SPA
                 buf = String.Format("    {0,5:f3} {1}/{2}^2", -ptreact / m_StaticPileAnalysisDocuments.pile.area_point / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             }
-            if (Math.Abs(soilreact) > 0.0001)
+            if (Math.Abs(soilreact) > GlobalData.DTOL)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 buf = "  Max. Hor. Soil Press.";
@@ -1019,7 +1019,7 @@ namespace SPA
                 buf = String.Format("    {0,5:f3} {1}/{2}^2", -soilreact * 20 / m_StaticPileAnalysisDocuments.pile.pile_width / m_StaticPileAnalysisDocuments.pile.pile_length / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
             }
-            if (Math.Abs(skinfrict) > 0.0001)
+            if (Math.Abs(skinfrict) > GlobalData.DTOL)
             {
                 y1 = (0.5 - 0.05 * (cnt++)) * vert;
                 buf = "  Max. Skin Friction";
@@ -1190,7 +1190,7 @@ namespace SPA
                 buf = String.Format("    {0:f} {1}", maxshear / u, m_StaticPileAnalysisDocuments.ABBR13);
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 cnt = 0;
-                if (ptreact < -0.0001)
+                if (ptreact < -GlobalData.DTOL)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = "  Point Pressure";
@@ -1199,7 +1199,7 @@ namespace SPA
                     buf = String.Format("    {0,5:f3} {1}/{2}^2", -ptreact / m_StaticPileAnalysisDocuments.pile.area_point / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 }
-                if (Math.Abs(soilreact) > 0.0001)
+                if (Math.Abs(soilreact) > GlobalData.DTOL)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = "  Max. Hor. Soil Press.";
@@ -1208,7 +1208,7 @@ namespace SPA
                     buf = String.Format("    {0,5:f3} {1}/{2}^2", -soilreact * 20 / m_StaticPileAnalysisDocuments.pile.pile_width / m_StaticPileAnalysisDocuments.pile.pile_length / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 }
-                if (Math.Abs(skinfrict) > 0.0001)
+                if (Math.Abs(skinfrict) > GlobalData.DTOL)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = "  Max. Skin Friction";
@@ -1426,7 +1426,7 @@ namespace SPA
                 buf = String.Format("    {0:f} {1}", maxshear / u, m_StaticPileAnalysisDocuments.ABBR13);
                 _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 cnt = 0;
-                if (ptreact < -0.0001)
+                if (ptreact < -GlobalData.DTOL)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = "  Point Pressure";
@@ -1435,7 +1435,7 @@ namespace SPA
                     buf = String.Format("    {0,5:f3} {1}/{2}^2", -ptreact / m_StaticPileAnalysisDocuments.pile.area_point / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 }
-                if (Math.Abs(soilreact) > 0.0001)
+                if (Math.Abs(soilreact) > GlobalData.DTOL)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = "  Max. Hor. Soil Press.";
@@ -1444,7 +1444,7 @@ namespace SPA
                     buf = String.Format("    {0,5:f3} {1}/{2}^2", -soilreact * 20 / m_StaticPileAnalysisDocuments.pile.pile_width / m_StaticPileAnalysisDocuments.pile.pile_length / u2, m_StaticPileAnalysisDocuments.ABBR13, m_StaticPileAnalysisDocuments.ABBR14);
                     _SPAGraphics.m_SPAGraphics.gtext(x1, y1, buf, 1);
                 }
-                if (Math.Abs(skinfrict) > 0.0001)
+                if (Math.Abs(skinfrict) > GlobalData.DTOL)
                 {
                     y1 = (0.5 - 0.05 * (cnt++)) * vert;
                     buf = "  Max. Skin Friction";
