@@ -762,7 +762,7 @@ namespace SPA
         /// The signature must match the native Analysis export exactly. A mismatch corrupts the
         /// call stack rather than failing cleanly.
         /// </summary>
-        private delegate bool Method(string CmdName, string ProgramPath, string ProjPathAndName, string ProjDesc, int JobID, int OutMode);
+        private delegate bool AnalysisMethod(string CmdName, string ProgramPath, string ProjPathAndName, string ProjDesc, int JobID, int OutMode);
 
         /// <summary>
         /// Loads straad.dll, calls its Analysis export on the spa project in the assembly
@@ -805,15 +805,15 @@ namespace SPA
                     return false;
                 }
                 System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
-                Method Analysis = (Method)Marshal.GetDelegateForFunctionPointer(analysisx, typeof(Method));
-                // The export returns true on success, despite the local name error. The call
-                // blocks the UI thread until the solver finishes.
-                bool error = Analysis(ProgramName, ProgramPath, ProjPathAndName, ProjDesc, JobID, OutMode);
+                AnalysisMethod Analysis = (AnalysisMethod)Marshal.GetDelegateForFunctionPointer(analysisx, typeof(AnalysisMethod));
+                // The export returns true on success. The call blocks the UI thread until the
+                // solver finishes.
+                bool success = Analysis(ProgramName, ProgramPath, ProjPathAndName, ProjDesc, JobID, OutMode);
                 System.Windows.Forms.Cursor.Current = Cursors.Default;
                 // The library is freed here once the solver returns, and above when the export is
                 // missing.
                 FreeLibrary(hDLL);
-                if (!error)
+                if (!success)
                 {
                     ErrorMessage errmessage = new ErrorMessage("Error during analysis, see *.err file for details");
                     errmessage.Owner = System.Windows.Application.Current.MainWindow;
